@@ -1,0 +1,260 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Reveal popup: waits, grows the icon in, then names the relic, and blocks closing until the
+/// sequence ends.
+/// </summary>
+public class ArtifactShow : MonoBehaviour
+{
+    public UISprite m_AFIcon;
+    public UILabel m_AFName;
+    public GFX m_Gfx;
+    public GameObject m_BG;
+    public AFBuyItem m_Btn;
+
+    private int m_Number;
+    private bool m_isClose;
+
+    void Start()
+    {
+        UIEventListener.Get(m_BG).onClick = Close;
+    }
+
+    void Close(GameObject go)
+    {
+        // Set for the whole reveal so tapping the background cannot hide it early.
+        if (m_isClose) { return; }
+        this.gameObject.SetActive(false);
+    }
+
+    public void Show(int i_Number)
+    {
+        // Reset to false only at the end of ShowBU.
+        m_isClose = true;
+        m_Gfx.SetActive(false);
+        m_Number = i_Number;
+        // Kept at zero scale so nothing shows before SetIcon runs.
+        m_AFIcon.transform.localScale = new Vector3(0, 0, 0);
+        m_AFName.text = "[DFC400FF]" + TextLocalization.Language.text("bilf") + "[-]";
+        m_Gfx.Setup(m_Gfx.transform.position);
+        this.gameObject.SetActive(true);
+        StartCoroutine(ShowBU());
+        DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("NShowAF");
+    }
+
+    IEnumerator ShowBU()
+    {
+
+        yield return new WaitForSeconds(2f);
+
+        SetIcon(m_Number);
+
+        // Steps 0, 0.15 ... 0.9; floating error can skip 1.0, so the final scale may stay just
+        // under full size.
+        for (float i = 0f; i <= 1f; i += 0.15f)
+        {
+            float _Size = Mathf.Min(i, 1f);
+            m_AFIcon.transform.localScale = new Vector3(_Size, _Size, _Size);
+            yield return new WaitForFixedUpdate();
+        }
+
+        DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("ShowAF");
+
+        // Config column 1 of the relic is a localization key.
+        m_AFName.text = "[58C0FFFF]" + TextLocalization.Language.text(ArtifactForm.instance.GetAFData(m_Number, 1)) + "[-]";
+
+        yield return new WaitForSeconds(1f);
+        m_isClose = false;
+        // The buy button collider is enabled only after the reveal finishes.
+        m_Btn.GetComponent<BoxCollider>().enabled = true;
+    }
+
+    /// <summary>
+    /// Sprite and pixel size for each relic number 0..29; any other number leaves the previous icon
+    /// in place.
+    /// </summary>
+    void SetIcon(int i_AFNumber)
+    {
+        if (i_AFNumber == 0)
+        {
+            m_AFIcon.height = 161;
+            m_AFIcon.width = 118;
+            m_AFIcon.spriteName = "IT3027";
+        }
+        else if (i_AFNumber == 1)
+        {
+            m_AFIcon.height = 160;
+            m_AFIcon.width = 115;
+            m_AFIcon.spriteName = "IT3028";
+        }
+        else if (i_AFNumber == 2)
+        {
+            m_AFIcon.height = 160;
+            m_AFIcon.width = 80;
+            m_AFIcon.spriteName = "IT3057";
+        }
+        else if (i_AFNumber == 3)
+        {
+            m_AFIcon.height = 161;
+            m_AFIcon.width = 153;
+            m_AFIcon.spriteName = "IT3029";
+        }
+        else if (i_AFNumber == 4)
+        {
+            m_AFIcon.height = 161;
+            m_AFIcon.width = 133;
+            m_AFIcon.spriteName = "IT3058";
+        }
+        else if (i_AFNumber == 5)
+        {
+            m_AFIcon.height = 160;
+            m_AFIcon.width = 120;
+            m_AFIcon.spriteName = "IT3026";
+        }
+        else if (i_AFNumber == 6)
+        {
+            m_AFIcon.height = 148;
+            m_AFIcon.width = 160;
+            m_AFIcon.spriteName = "IT3069";
+        }
+        else if (i_AFNumber == 7)
+        {
+            m_AFIcon.height = 160;
+            m_AFIcon.width = 135;
+            m_AFIcon.spriteName = "IT3031";
+        }
+        else if (i_AFNumber == 8)
+        {
+            m_AFIcon.height = 160;
+            m_AFIcon.width = 125;
+            m_AFIcon.spriteName = "IT3056";
+        }
+        else if (i_AFNumber == 9)
+        {
+            m_AFIcon.height = 150;
+            m_AFIcon.width = 150;
+            m_AFIcon.spriteName = "IT3030";
+        }
+        else if (i_AFNumber == 10)
+        {
+            m_AFIcon.height = 160;
+            m_AFIcon.width = 145;
+            m_AFIcon.spriteName = "IT3060";
+        }
+        else if (i_AFNumber == 11)
+        {
+            m_AFIcon.height = 160;
+            m_AFIcon.width = 110;
+            m_AFIcon.spriteName = "IT1004";
+        }
+        else if (i_AFNumber == 12)
+        {
+            m_AFIcon.height = 132;
+            m_AFIcon.width = 160;
+            m_AFIcon.spriteName = "IT3020";
+        }
+        else if (i_AFNumber == 13)
+        {
+            m_AFIcon.height = 135;
+            m_AFIcon.width = 160;
+            m_AFIcon.spriteName = "IT3070";
+        }
+        else if (i_AFNumber == 14)
+        {
+            m_AFIcon.height = 160;
+            m_AFIcon.width = 110;
+            m_AFIcon.spriteName = "IT3066";
+        }
+        else if (i_AFNumber == 15)
+        {
+            m_AFIcon.height = 135;
+            m_AFIcon.width = 160;
+            m_AFIcon.spriteName = "IT2015";
+        }
+        else if (i_AFNumber == 16)
+        {
+            m_AFIcon.height = 135;
+            m_AFIcon.width = 160;
+            m_AFIcon.spriteName = "IT2016";
+        }
+        else if (i_AFNumber == 17)
+        {
+            m_AFIcon.height = 138;
+            m_AFIcon.width = 160;
+            m_AFIcon.spriteName = "IT3038";
+        }
+        else if (i_AFNumber == 18)
+        {
+            m_AFIcon.height = 160;
+            m_AFIcon.width = 122;
+            m_AFIcon.spriteName = "IT0001";
+        }
+        else if (i_AFNumber == 19)
+        {
+            m_AFIcon.height = 140;
+            m_AFIcon.width = 160;
+            m_AFIcon.spriteName = "IT3049";
+        }
+        else if (i_AFNumber == 20)
+        {
+            m_AFIcon.height = 135;
+            m_AFIcon.width = 160;
+            m_AFIcon.spriteName = "IT2014";
+        }
+        else if (i_AFNumber == 21)
+        {
+            m_AFIcon.height = 160;
+            m_AFIcon.width = 130;
+            m_AFIcon.spriteName = "IT0002";
+        }
+        else if (i_AFNumber == 22)
+        {
+            m_AFIcon.height = 118;
+            m_AFIcon.width = 160;
+            m_AFIcon.spriteName = "IT3032";
+        }
+        else if (i_AFNumber == 23)
+        {
+            m_AFIcon.height = 148;
+            m_AFIcon.width = 160;
+            m_AFIcon.spriteName = "IT2011";
+        }
+        else if (i_AFNumber == 24)
+        {
+            m_AFIcon.height = 160;
+            m_AFIcon.width = 150;
+            m_AFIcon.spriteName = "IT3012";
+        }
+        else if (i_AFNumber == 25)
+        {
+            m_AFIcon.height = 160;
+            m_AFIcon.width = 82;
+            m_AFIcon.spriteName = "IT3071";
+        }
+        else if (i_AFNumber == 26)
+        {
+            m_AFIcon.height = 160;
+            m_AFIcon.width = 160;
+            m_AFIcon.spriteName = "IT0003";
+        }
+        else if (i_AFNumber == 27)
+        {
+            m_AFIcon.height = 127;
+            m_AFIcon.width = 160;
+            m_AFIcon.spriteName = "IT3001";
+        }
+        else if (i_AFNumber == 28)
+        {
+            m_AFIcon.height = 160;
+            m_AFIcon.width = 102;
+            m_AFIcon.spriteName = "IT4062";
+        }
+        else if (i_AFNumber == 29)
+        {
+            m_AFIcon.height = 160;
+            m_AFIcon.width = 90;
+            m_AFIcon.spriteName = "IT3064";
+        }
+    }
+}

@@ -1,0 +1,76 @@
+using UnityEngine;
+
+public class PetDeathList : MonoBehaviour {
+    public UISprite m_Icon;             // アイコン
+    public UILabel  m_DPS;              // ペットDPS
+    public UILabel  m_TouchDPS;         // タッチDPS
+    public UILabel  m_Money;            // 獲得金
+    public UILabel  m_Crity;            // 会心率
+    public UILabel  m_AllDPS;           // 全体DPS
+    public UILabel  m_BakemonoMoney;    // 化け猫金
+    public UILabel  m_RebirthTime;      // 再生成時間
+
+    /// <summary>
+    /// リスト作成
+    /// </summary>
+    public void SetList(int i_Numper)
+    {
+        m_Icon.spriteName = GetName(i_Numper);
+        m_DPS.text = "-" + ACValue.instance.SetString(PetForm.instance.GetDps(i_Numper));
+        m_TouchDPS.text = PetForm.instance.m_DMGpasu[i_Numper].ToString();
+        m_Money.text = PetForm.instance.m_addCoin[i_Numper].ToString();
+        m_Crity.text = (PetForm.instance.m_Critpasu[i_Numper] * 100f).ToString();
+        m_AllDPS.text = PetForm.instance.m_BossAddDamage[i_Numper].ToString();
+        m_BakemonoMoney.text = PetForm.instance.m_addRWCoin[i_Numper].ToString();
+        // Wait is 15 minutes per step of pet number: pet 0 waits 900 seconds, pet 3 waits 3600.
+        int _second = (i_Numper + 1) * 900;
+        int _Hour = _second / 3600;
+        int _Min = 0;
+
+        // 再生成時間
+        if (_second / 3600 > 0 && _second % 3600 == 0)
+        {
+            _Min = 0;
+        }
+        else
+        {
+            _Min = _second % 3600 / 60;
+        }
+        // Seconds are always shown as 00 because waits are multiples of 900.
+        m_RebirthTime.text = _Hour.ToString("00") + " : " + _Min.ToString("00") + " : " + "00";
+    }
+
+    /// <summary>
+    /// 非表示
+    /// </summary>
+    public void Hide()
+    {
+        // Destroys the clone outright; the template row must never be passed here.
+        Destroy(gameObject);
+    }
+
+    /// <summary>
+    /// アイコンのスプライト変換
+    /// </summary>
+    string GetName(int i)
+    {
+        string[] _EvName1 = { "PT0011h", "PT0041h", "PT0051h", "PT0061h", "PT0071h"
+				    , "PT0081h", "PT0091h", "PT0101h", "PT0161h", "PT0191h"
+				    , "PT0221h", "PT0231h", "PT0241h", "PT0251h", "PT0261h"
+				    , "PT0271h", "PT0341h", "PT0351h", "PT0361h", "PT0381h"
+				    , "PT0391h", "PT0281h", "PT0411h", "PT0421h", "PT0431h"
+				    , "PT0441h", "PT0451h", "PT0461h", "PT0471h", "PT0531h"
+				    , "PT0541h", "PT0551h", "PT0592h"};
+        string[] _EvName2 = { "PT0013h", "PT0043h", "PT0053h", "PT0063h", "PT0073h"
+				    , "PT0083h", "PT0093h", "PT0103h", "PT0163h", "PT0193h"
+				    , "PT0223h", "PT0233h", "PT0243h", "PT0253h", "PT0263h"
+				    , "PT0273h", "PT0343h", "PT0353h", "PT0363h", "PT0383h"
+				    , "PT0393h", "PT0283h", "PT0413h", "PT0423h", "PT0433h"
+				    , "PT0443h", "PT0453h", "PT0463h", "PT0473h", "PT0533h"
+				    , "PT0543h", "PT0553h", "PT0593h" };
+
+        // The pet number indexes both icon arrays directly, so it must stay below their 33
+        // entries; any nonzero evolution picks the second set.
+        return (PetForm.instance.GetEvolution(i) == 0) ? _EvName1[i] : _EvName2[i];
+    }
+}

@@ -567,11 +567,11 @@ public class AFInfo : MonoBehaviour {
 
 	/// <summary>
 	/// This clears the bonus field belonging to the returned artifact and then recomputes every
-	/// owned row's DPS. Numbers 0 and 1 both clear m_Skill2_CD.
+	/// owned row's DPS.
 	/// </summary>
 	public void SetAbility(int i_AFNumber)
 	{
-		     if(i_AFNumber == 0) ArtifactForm.instance.m_Skill2_CD = 0;
+		     if(i_AFNumber == 0) ArtifactForm.instance.m_Skill1_CD = 0;
 		else if(i_AFNumber == 1) ArtifactForm.instance.m_Skill2_CD = 0;
 		else if(i_AFNumber == 2) ArtifactForm.instance.m_Skill2_HT = 0;
 		else if(i_AFNumber == 3) ArtifactForm.instance.m_Skill3_CD = 0;

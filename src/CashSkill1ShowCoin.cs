@@ -59,7 +59,7 @@ public class CashSkill1ShowCoin : MonoBehaviour
 		// Coins are credited only on arrival, so a coin disabled mid-flight never pays out.
 		PXSave.earnCurrency(InGameCurrency.coin, m_Coin);
 		FloatTextPanel.FloatShow(ACValue.instance.SetString(m_Coin), 20, 1, new Vector3(transform.localPosition.x + 100, transform.localPosition.y + 520, 0f), 3.5f, 2f); // 新字樣
-		PxTapGameControl.instance.UpdateUI();
+		PxTapGameControl.instance.UpdateUI(null, null);
 		gameObject.SetActive(false);
 	}
 }//end class

@@ -647,7 +647,7 @@ public class PXSave {
                     instance.playerID = json["playerID"];
                     instance.playerName = json["playerName"];
 
-                    if (json["hash"] != EncryptionHash.Md5Sum(instance.playerID + instance.playerName))
+                    if (json["hash"] != EncryptionHash.Md5Sum(instance.playerID + instance.playerName + json["coin"].AsDouble.ToString() + json["gem"].AsInt.ToString()))
                         throw new Exception();
                     PlayerPrefs.SetString("backup", res);
                 } else {
@@ -719,14 +719,14 @@ public class PXSave {
             instance.playerName = json["playerName"];
             instance.fbID = json["fbID"];
             instance.googleID = json["googleID"];
-            instance.level = json["playerLvl"].AsInt;
+            instance.level = json["level"].AsInt;
             instance.xp = json["xp"].AsInt;
             instance.coin = json["coin"].AsDouble;
             instance.credit = json["credit"].AsInt;
             instance.gem = json["gem"].AsInt;
             instance.TransCrystal = json["TransCrystal"].AsDouble;
-            instance.ticketC = json["tickC"].AsInt;
-            instance.ticketG = json["tickG"].AsInt;
+            instance.ticketC = json["ticketC"].AsInt;
+            instance.ticketG = json["ticketG"].AsInt;
             instance.NowLevel = json["NowLevel"].AsInt;
 
             if (json["characterform"]["heronumber"] != string.Empty && json["characterform"]["heronumber"] != null)
@@ -763,6 +763,7 @@ public class PXSave {
             HeroSkillForm.instance.m_ChangeHeroUsageTime = json["characterform"]["changeskillcdover"];
             // 人物點數
             PxTapGameControl.instance.m_LevelPoint = json["characterform"]["levelpoint"].AsInt;
+            instance.DBH = json["characterform"]["dbh"].AsInt;
             // 各種寵物裝備
             if (json["characterform"]["puw"].AsInt > 0)
                 PxTapGameControl.instance.m_PetUPWeapon = json["characterform"]["puw"].AsInt;

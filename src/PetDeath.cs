@@ -125,9 +125,8 @@ public class PetDeath : MonoBehaviour
             }
             PXSave.pay(InGameCurrency.gem, m_GemValue);
             ZallaDexLogin.GameServer.statsQuery(new ZallaDexLogin.StatsQuery(ZallaDexLogin.StatsAction.spend, "gem", m_GemValue), PxTapGameControl.instance.UpdateUI);
-            // Hiding here triggers OnDisable at once, while m_isRT is still false.
-            gameObject.SetActive(false);
             m_isRT = true;
+            gameObject.SetActive(false);
         }
         else
         {

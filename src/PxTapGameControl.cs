@@ -2526,13 +2526,6 @@ public class PxTapGameControl : MonoBehaviour
         HeroForm.instance.m_SpendCoin = 5;
         #endregion
         PXSave.instance.ReincarnCount = (float)PXSave.instance.ReincarnCount + 1;
-        if (PXSave.instance.ReincarnCount >= 20 && !PXSave.instance.Heros[4])
-        {
-            if (m_ChangeCharacter4)
-            {
-                PXSave.instance.NowHeros++;
-            }
-        }
         ZallaDexLogin.GameServer.playerStats["pstate"].AsDouble = m_isRank;
         PXSave.instance.coin = 0;
 

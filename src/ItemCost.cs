@@ -1,0 +1,11 @@
+public class ItemCost
+{
+    public InGameCurrency currency;
+    public double amount;
+
+    public ItemCost(InGameCurrency currency, double amount)
+    {
+        this.currency = currency;
+        this.amount = amount;
+    }
+}

@@ -1,0 +1,59 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Copies of the effects, made once and handed out again while they are not in use (inactive).
+/// </summary>
+public class ObjectPool : MonoBehaviour
+{
+    public static ObjectPool instance;
+
+    Dictionary<string, List<Component>> m_Pool = new Dictionary<string, List<Component>>();
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    /// <summary>
+    /// Makes count copies of the effect loaded from Resources at path + name, kept under name.
+    /// </summary>
+    public void RegisterObj<T>(string name, string path, int count) where T : Component
+    {
+        GameObject prefab = Resources.Load<GameObject>(path + name);
+        List<Component> list = new List<Component>();
+        for (int i = 0; i < count; i++)
+        {
+            GameObject go = Instantiate(prefab) as GameObject;
+            go.name = name;
+            go.transform.parent = transform;
+            go.SetActive(false);
+            T obj = go.GetComponent<T>();
+            if (obj == null)
+            {
+                obj = go.AddComponent<T>();
+            }
+            list.Add(obj);
+        }
+        m_Pool[name] = list;
+    }
+
+    /// <summary>
+    /// A copy not in use, or null when all are in use.
+    /// </summary>
+    public T GetObj<T>(string name) where T : Component
+    {
+        List<Component> list;
+        if (m_Pool.TryGetValue(name, out list))
+        {
+            foreach (Component obj in list)
+            {
+                if (!obj.gameObject.activeSelf)
+                {
+                    return (T)obj;
+                }
+            }
+        }
+        return null;
+    }
+}

@@ -6,6 +6,9 @@ namespace DarkTonic.MasterAudio
 {
     public class MasterAudio
     {
+        public static float MasterVolumeLevel { get; set; } = 1;
+        public static float PlaylistMasterVolume { get; set; } = 1;
+
         public static void PlaySoundAndForget(string sType)
         {
             Debug.Log("[MasterAudio] sound: " + sType);

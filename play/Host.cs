@@ -1,0 +1,149 @@
+// The host's part of the Unity player: loads the game scene, runs frames at 30 a second of game
+// time and takes the typed commands. The console program and the tests drive the game through it.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Play
+{
+    public static class Host
+    {
+        static Dictionary<FieldInfo, object> s_Statics;
+
+        /// <summary>Starts the game as a new run of the program would: the scripts' static state
+        /// and PlayerPrefs read afresh, the game scene loaded, its first frame run.</summary>
+        public static void Start(int? seed = null)
+        {
+            if (s_Statics == null) s_Statics = Statics();
+            else foreach (var s in s_Statics) s.Key.SetValue(null, Copy(s.Value));
+            PlayerPrefs.Reload();
+            if (seed.HasValue) UnityEngine.Random.InitState(seed.Value);
+            Engine.ClearScene();
+            Engine.Errors.Clear();
+            SceneManager.Builder = Scene.Build;
+            Engine.BeginScene();
+            Scene.Build(1);
+            Engine.EndScene();
+            Engine.Frame();
+        }
+
+        /// <summary>Runs one typed command and returns what it prints.</summary>
+        public static string Run(string command)
+        {
+            var w = new StringWriter();
+            string[] a = command.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+            string arg = a.Length > 1 ? a[1].Trim() : null;
+            switch (a.Length == 0 ? "" : a[0])
+            {
+                case "":
+                case "quit":
+                    break;
+                case "wait":
+                    Frames((int)Math.Round(double.Parse(arg, CultureInfo.InvariantCulture) / Time.FrameLength));
+                    break;
+                case "click":
+                    GameObject go = One(arg, w);
+                    if (go != null)
+                    {
+                        UICamera.Click(go);
+                        Engine.Frame();
+                    }
+                    break;
+                case "tap":
+                    for (int i = arg == null ? 1 : int.Parse(arg); i > 0; i--) Tap();
+                    break;
+                case "show":
+                    GameObject under = arg == null ? null : One(arg, w);
+                    if (arg == null || under != null)
+                        foreach (GameObject root in arg == null ? Engine.Roots.ToArray() : new[] { under })
+                            foreach (UILabel label in root.GetComponentsInChildren<UILabel>())
+                                if (label.enabled && label.text.Length > 0)
+                                    w.WriteLine(PathOf(label.gameObject) + ": " + label.text.Replace("\n", "\\n"));
+                    break;
+                default:
+                    w.WriteLine("unknown command: " + a[0] + " (wait S, click NAME, tap [N], show [NAME], quit)");
+                    break;
+            }
+            return w.ToString();
+        }
+
+        /// <summary>Runs n frames.</summary>
+        public static void Frames(int n)
+        {
+            for (int i = 0; i < n; i++) Engine.Frame();
+        }
+
+        /// <summary>A finger touches the play area (the middle of Touch_Panel) for one frame.</summary>
+        public static void Tap()
+        {
+            Scene.AddColliders();
+            GameObject panel = Scene.All().FirstOrDefault(g => g.name == "Touch_Panel");
+            Input.Press(panel != null ? panel.transform.position : Vector3.zero);
+            Engine.Frame();
+        }
+
+        /// <summary>The one object of that name ("Parent/Name" where names repeat), or null.</summary>
+        public static GameObject Find(string name, bool includeInactive = false)
+        {
+            List<GameObject> found = FindAll(name, includeInactive);
+            return found.Count == 1 ? found[0] : null;
+        }
+
+        public static List<GameObject> FindAll(string name, bool includeInactive = false)
+        {
+            string[] names = name.Split('/');
+            return Scene.All().Where(g => (includeInactive || g.activeInHierarchy) && Matches(g.transform, names)).ToList();
+        }
+
+        static bool Matches(Transform t, string[] names)
+        {
+            for (int i = names.Length - 1; i >= 0; i--, t = t.parent)
+                if (t == null || t.name != names[i]) return false;
+            return true;
+        }
+
+        public static string PathOf(GameObject go)
+        {
+            string path = go.name;
+            for (Transform t = go.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+            return path;
+        }
+
+        static GameObject One(string name, TextWriter w)
+        {
+            List<GameObject> found = name == null ? new List<GameObject>() : FindAll(name);
+            if (found.Count == 1) return found[0];
+            if (found.Count == 0) w.WriteLine("no active object named " + name);
+            else w.WriteLine(found.Count + " active objects named " + name + ": " + string.Join(", ", found.Select(PathOf)));
+            return null;
+        }
+
+        // ---- a new start in the same process ----
+        static Dictionary<FieldInfo, object> Statics()
+        {
+            var values = new Dictionary<FieldInfo, object>();
+            foreach (Type t in new[] { typeof(GameObject).Assembly, Assembly.Load("Src") }.SelectMany(a => a.GetTypes()))
+            {
+                if (t.IsGenericTypeDefinition || (t.Namespace ?? "").StartsWith("UnityEngine")) continue;
+                RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsLiteral && !f.IsInitOnly) values[f] = Copy(f.GetValue(null));
+            }
+            return values;
+        }
+
+        static object Copy(object v)
+        {
+            if (v is Array a) return a.Clone();
+            if (v is ICollection && v.GetType().IsGenericType) return Activator.CreateInstance(v.GetType(), v);
+            return v;
+        }
+    }
+}

@@ -39,6 +39,7 @@ public class UITexture : UIBasicSprite
 
 public class UIPanel : MonoBehaviour
 {
+    public Transform cachedTransform { get { return transform; } }
     public Vector2 clipOffset;
 }
 

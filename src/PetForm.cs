@@ -99,7 +99,7 @@ public class PetForm : MonoBehaviour
         return m_BaseDps * Math.Pow(m_DpsRate, i_Pet) * m_Lv[i_Pet]
             * (1 + m_Evolution[i_Pet])
             * (1 + m_StrengthenCount[i_Pet] * 0.1)
-            * (1 + (ArtifactForm.instance.GetAllAFDPS() + EquipmentFrom.GetAllDamage()) / 100)
+            * (1 + (ArtifactForm.instance.GetAllAFDPS() + EquipmentFrom.GetAllDamage()) / 100.0)
             * (1 + HeroForm.instance.m_ChangeBuffPetDPS / 100);
     }
 

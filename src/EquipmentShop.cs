@@ -56,13 +56,7 @@ public class EquipmentShop : MonoBehaviour
             int group = Random.Range(0, 6);
             string id = Random.Range(m_FirstId[group], m_LastId[group] + 1).ToString();
             EquipmentFrom.EarnEM(id);
-            for (int k = 0; k < EquipmentFrom.GetEMQuantity(group); k++)
-            {
-                if (EquipmentFrom.GetEMHave(group, k, (int)EquipmentHave.name) == id)
-                {
-                    m_EarnEM.m_Item[i].SetEMList(group, k, false);
-                }
-            }
+            m_EarnEM.m_Item[i].SetEMList(group, EquipmentInfo.FindEM(group, id), false);
         }
         m_EarnEM.SetBoxEM(i_Count);
         PxTapGameControl.instance.UIUpdateNOW();

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Equipment boxes for gems: one item for 30 gems or ten for 280. Each item is drawn from a
-/// random group among that group's ids, added to the owned equipment and shown by EarnEquipment.
+/// random group among that group's ids, legend (grade 3) at 5 percent, rare (2) at 25 and normal
+/// (1) otherwise; it is added to the owned equipment and shown by EarnEquipment.
 /// </summary>
 public class EquipmentShop : MonoBehaviour
 {
@@ -55,7 +56,8 @@ public class EquipmentShop : MonoBehaviour
         {
             int group = Random.Range(0, 6);
             string id = Random.Range(m_FirstId[group], m_LastId[group] + 1).ToString();
-            EquipmentFrom.EarnEM(id);
+            int roll = Random.Range(0, 100);
+            EquipmentFrom.EarnEM(id, (roll < 5) ? 3 : (roll < 30) ? 2 : 1);
             m_EarnEM.m_Item[i].SetEMList(group, EquipmentInfo.FindEM(group, id), false);
         }
         m_EarnEM.SetBoxEM(i_Count);

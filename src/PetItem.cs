@@ -85,15 +85,14 @@ public class PetItem : MonoBehaviour
         PetForm.instance.m_Lv[n] = lv + count;
         PetForm.instance.m_State[n] = GetLearningSkills(lv + count);
         PXSave.instance.Daily_PetLevel = PXSave.instance.Daily_PetLevel + count;
-        GFX _fx = ObjectPool.instance.GetObj<GFX>((state == 0) ? "Summon" : "LevelUP");
-        if (_fx != null)
-        {
-            _fx.Setup(PxTapGameControl.instance.m_Pet[n].transform.position);
-        }
         if (state == 0)
         {
             PxTapGameControl.instance.m_PetCount++;
-            PxTapGameControl.instance.m_Pet[n].OpenPet(1);
+            PxTapGameControl.instance.m_Pet[n].OpenPet(2);
+        }
+        else
+        {
+            PxTapGameControl.instance.m_Pet[n].PetLevelUP();
         }
         PxTapGameControl.instance.UIUpdateNOW();
     }

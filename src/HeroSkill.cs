@@ -111,7 +111,7 @@ public class HeroSkill : MonoBehaviour
         return HeroSkillForm.instance.GetCoolDownTime(n) * (1f - GetBonus(n, false) / 100f);
     }
 
-    float GetPower(int n)
+    static float GetPower(int n)
     {
         return m_Power[n] * Mathf.Max(HeroSkillForm.instance.GetSkillLv(n), 1) * HeroSkillForm.instance.m_HeroAddition[n];
     }

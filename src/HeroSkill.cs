@@ -20,9 +20,9 @@ public class HeroSkill : MonoBehaviour
     /// </summary>
     static readonly float[] m_Power = { 1000f, 5f, 50f, 100f, 50f, 200f };
     /// <summary>
-    /// Buffs running per skill; FlyReward holds its own HeroSkill objects for the same slots.
+    /// Buffs of this skill that are running.
     /// </summary>
-    static int[] m_Running = new int[6];
+    int m_Running;
 
     void Start()
     {
@@ -31,15 +31,14 @@ public class HeroSkill : MonoBehaviour
 
     int GetNumber()
     {
-        int n = Array.IndexOf(PxTapGameControl.instance.m_Clontrol.m_HeroSkill, this);
-        return (n >= 0) ? n : Array.IndexOf(PxTapGameControl.instance.m_FlyReward[0].m_HeroSkill, this);
+        return Array.IndexOf(PxTapGameControl.instance.m_Clontrol.m_HeroSkill, this);
     }
 
     public void SetSkill(int i_Hero)
     {
         int n = GetNumber();
         // A skill saved while running comes back cooling down: its buff did not outlive the game.
-        if (HeroSkillForm.instance.GetSkillState(n) == 2 && m_Running[n] == 0)
+        if (HeroSkillForm.instance.GetSkillState(n) == 2 && m_Running == 0)
         {
             HeroSkillForm.instance.m_SkillState[n] = 3;
         }
@@ -135,11 +134,11 @@ public class HeroSkill : MonoBehaviour
     IEnumerator Buff(int n, float i_Time, bool i_isCast)
     {
         float power = GetPower(n);
-        m_Running[n]++;
+        m_Running++;
         SetBuff(n, power);
         yield return new WaitForSeconds(i_Time);
         SetBuff(n, -power);
-        m_Running[n]--;
+        m_Running--;
         if (i_isCast && HeroSkillForm.instance.GetSkillState(n) == 2)
         {
             HeroSkillForm.instance.m_SkillState[n] = 3;

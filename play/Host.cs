@@ -31,7 +31,7 @@ namespace Play
             Engine.BeginScene();
             Scene.Build(1);
             Engine.EndScene();
-            Engine.Frame();
+            Frames(1);
         }
 
         /// <summary>Runs one typed command and returns what it prints.</summary>
@@ -53,7 +53,7 @@ namespace Play
                     if (go != null)
                     {
                         UICamera.Click(go);
-                        Engine.Frame();
+                        Frames(1);
                     }
                     break;
                 case "tap":
@@ -77,16 +77,20 @@ namespace Play
         /// <summary>Runs n frames.</summary>
         public static void Frames(int n)
         {
-            for (int i = 0; i < n; i++) Engine.Frame();
+            Scene.Complete();
+            for (int i = 0; i < n; i++)
+            {
+                Engine.Frame();
+                Scene.Complete();
+            }
         }
 
         /// <summary>A finger touches the play area (the middle of Touch_Panel) for one frame.</summary>
         public static void Tap()
         {
-            Scene.AddColliders();
             GameObject panel = Scene.All().FirstOrDefault(g => g.name == "Touch_Panel");
             Input.Press(panel != null ? panel.transform.position : Vector3.zero);
-            Engine.Frame();
+            Frames(1);
         }
 
         /// <summary>The one object of that name ("Parent/Name" where names repeat), or null.</summary>

@@ -34,6 +34,8 @@ namespace Play
         static readonly List<Place> s_Places = new List<Place>();
         static readonly List<KeyValuePair<string, string>> s_Buttons = new List<KeyValuePair<string, string>>();
         static readonly Dictionary<string, Vector3> s_Colliders = new Dictionary<string, Vector3>();
+        static readonly Dictionary<string, string> s_Parts = new Dictionary<string, string>();
+        static bool s_Built;
         static readonly Assembly s_Stubs = typeof(GameObject).Assembly;
 
         static Dictionary<string, Type> s_Types;
@@ -61,6 +63,12 @@ namespace Play
         static void Collider(string name, Vector3 size)
         {
             s_Colliders[name] = size;
+        }
+
+        /// <summary>A child that objects of that name (effects copied from Resources) carry.</summary>
+        static void Part(string name, string child)
+        {
+            s_Parts[name] = child;
         }
 
         /// <summary>The game's and the stand-ins' types by name.</summary>
@@ -112,7 +120,7 @@ namespace Play
             }
             foreach (Action link in s_Links) link();
             foreach (var b in s_Buttons) Wire(b.Key, b.Value);
-            AddColliders();
+            s_Built = true;
         }
 
         // ---- filling ----
@@ -181,7 +189,8 @@ namespace Play
         {
             if (type.IsAbstract) return null;
             GameObject parent = spec.Prefab ? s_Prefabs : spec.Under != null ? (owner.transform.Find(spec.Under) ?? Child(owner, spec.Under).transform).gameObject : owner;
-            GameObject go = Child(parent, name);
+            Transform made = parent.transform.Find(name);
+            GameObject go = made != null ? made.gameObject : Child(parent, name);
             Component c = type == typeof(GameObject) ? null : type == typeof(Transform) ? go.transform : go.AddComponent(type);
             c = Dress(go, c, spec.Add, spec.Set, spec.Off, index) ?? c;
             foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) Fill(mb, path);
@@ -212,11 +221,9 @@ namespace Play
         static object Parse(Type t, string s)
         {
             if (t.IsEnum) return Enum.Parse(t, s);
-            if (t == typeof(string)) return s;
+            if (t != typeof(Vector3) && t != typeof(Vector2)) return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
             float[] v = s.Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
-            if (t == typeof(Vector3)) return new Vector3(v[0], v[1], v[2]);
-            if (t == typeof(Vector2)) return new Vector2(v[0], v[1]);
-            return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+            return t == typeof(Vector3) ? (object)new Vector3(v[0], v[1], v[2]) : new Vector2(v[0], v[1]);
         }
 
         static GameObject Child(GameObject parent, string name)
@@ -307,19 +314,23 @@ namespace Play
             }
         }
 
-        /// <summary>Gives the objects the touch ray must hit (by name) their box colliders,
-        /// including effects copied later from the pool.</summary>
-        public static void AddColliders()
+        /// <summary>Once the scene built last is awake (its scripts have filled the effects pool
+        /// from Resources): the box colliders the touch ray must hit and the parts of effects, by name.</summary>
+        public static void Complete()
         {
-            foreach (GameObject go in All())
+            if (!s_Built) return;
+            s_Built = false;
+            foreach (GameObject go in All().ToArray())
             {
                 Vector3 size;
-                if (go.GetComponent<BoxCollider>() == null && s_Colliders.TryGetValue(go.name.Replace("(Clone)", ""), out size))
+                string part;
+                if (s_Colliders.TryGetValue(go.name, out size))
                 {
                     BoxCollider box = go.AddComponent<BoxCollider>();
                     box.size = size;
-                    box.center = new Vector3(0, 0, size.z == 1 ? 0 : -1);
+                    box.center = new Vector3(0, 0, size.z > 1 ? -1 : 0);
                 }
+                if (s_Parts.TryGetValue(go.name, out part)) Child(go, part);
             }
         }
     }

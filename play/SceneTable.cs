@@ -33,17 +33,21 @@ namespace Play
             Button("PXInit/passPanel/closeBtn", "close");
             Button("PXInit/offlineAlert/restartBtn", "PXInit.Restart");
             Button("PXInit/checkPanel/yesBtn", "PXInit.checkYes");
-            // TODO(MjLogin): the login panels' buttons; handler names to be confirmed when MjLogin lands.
             Put("MjLogin", under: "PXInit/Login");
-            Button("PXInit/Login/newAccount/newAccountBtn", "MjLogin.NewAccount");
+            Button("PXInit/Login/newAccount/newAccountBtn", "MjLogin.NewAccountLogin");
             Button("PXInit/Login/normalLogin/loginBtn", "MjLogin.NormalLogin");
 
             // ---- battle (PxTapGameControl, UI_Control, LevelSceneBG) ----
             Field("PxTapGameControl.m_AllCharacter", size: 5);
             Field("PxTapGameControl.m_Pet", size: 33);
-            Field("PxTapGameControl.m_FlyReward", size: 2);
-            Field("PxTapGameControl.m_DailyBoss", size: 3, set: "m_isBoss=true");   // dayboss, dayboss2, dayboss3
-            Field("PxTapGameControl.m_MoneyBoss", set: "m_isMoneybakemono=true");
+            Field("PxTapGameControl.m_FlyReward", size: 2, off: true);
+            // Monsters are named by their text keys (the name label shows the text of the name).
+            Field("PxTapGameControl.m_DailyBoss", size: 3, name: "DailyBoss0,DailyBoss1,DailyBoss2", off: true, set: "m_isBoss=true");
+            Field("PxTapGameControl.m_MoneyBoss", name: "MoneyBakemono", off: true, set: "m_isMoneybakemono=true");
+            Field("LevelBakemono.m_Bakemono", size: 6, off: true, name: "Bakemono0,Bakemono1,Bakemono2,Bakemono3,Bakemono4,Bakemono5");
+            Field("HeroChange.m_HeroBtn", size: 5);
+            Field("HeroChange.m_Lock", size: 5);
+            Button(Ctl + "m_CharacterSkillField/heroListBtn", "PxTapGameControl.GetHero");
             Field("PxTapGameControl.m_WobblePanel", size: 1);
             Field("PxTapGameControl.m_VipIcon", size: 1);
             Field("PxTapGameControl.m_TouchPanel", name: "Touch_Panel");
@@ -82,7 +86,8 @@ namespace Play
             Field("RankState.m_IsGotoRankPanel", off: true);
             Put("RankButton", under: Ctl + "m_RankBtn/m_RankPanel", name: "generalTab", set: "isType=General");
             Put("RankButton", under: Ctl + "m_RankBtn/m_RankPanel", name: "rankTab", set: "isType=Rank");
-            Button(Ctl + "m_DailyBossBtn", "OpenPanelButton.Open(PxTapGameControl/m_DailyBossUI)");
+            Field("UI_Control.m_EnterDailyBut", under: "m_DailyBossBtn");  // entering hides the enter button's parent
+            Button(Menu + "dailyBossBtn", "OpenPanelButton.Open(PxTapGameControl/m_DailyBossUI)");
             Button("PxTapGameControl/m_DailyBossUI/closeBtn", "close");
             Field("DailyBossTask.buttons", size: 5);                // the daily boss trophies, one a kill
             Button("PxTapGameControl/m_RewardPanelUI/m_CloseBtn", "close");
@@ -105,7 +110,9 @@ namespace Play
             Put("Skill14", under: "LevelSceneBG", off: true);
 
             Collider("Touch_Panel", new Vector3(Screen.width, Screen.height, 1));
-            Collider("TonTon", new Vector3(200, 200, 2));
+            Collider("TonTon", new Vector3(200, 200, 2));          // the weak spot, in front of the panel
+            foreach (string hit in new[] { "Latkmahon", "Ratkmahon", "GKLatkmahon", "GKRatkmahon" })
+                Part(hit, "hit");                                   // where the slot-4 effect is put beside the hero
 
             // ---- equipment ----
             Field("EquipmentField.m_EmListUI", off: true);
@@ -113,6 +120,8 @@ namespace Play
             Field("EquipmentField.m_EmStockUI", off: true);
             Field("EquipmentField.m_EmStateUI", off: true);
             Field("EquipmentField.m_EMlevelUpUI", off: true);
+            Field("EquipmentLevelUP.m_Btn", size: 30);              // one row an owned artifact at most
+            Field("EquipmentLevelUP.m_Txt", size: 30);
             Field("EquipmentShop.m_EarnEM", off: true);
             Field("EarnEquipment.m_Item", size: 12);                // the 3 x 4 reveal grid
             Field("EarnEquipment.m_EmInfo", off: true);
@@ -163,6 +172,10 @@ namespace Play
             Button(Menu + "statisticsBtn", "OpenPanelButton.Open(PXHUD/AllStatistics)");
             Button("PXHUD/AllStatistics/shareBtn", "AllStatistics.OnShareClick");
             Button("PXHUD/AllStatistics/closeBtn", "close");
+            Put("P5UI_210_Mall", under: "PXHUD", off: true);
+            Field("P5UI_210_Mall.m_BuyBtn", size: 6);               // tcoh.gem.10 ... tcoh.gem.850
+            Button(Menu + "mallBtn", "OpenPanelButton.Open(PXHUD/P5UI_210_Mall)");
+            Button("PXHUD/P5UI_210_Mall/closeBtn", "close");
             Put("SysSettingBar", under: "PXHUD/menu");
             Field("SysSettingBar.m_SystemSettingPanel", off: true);
             Put("ButtonSave", under: "PXHUD/menu");

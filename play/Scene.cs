@@ -74,15 +74,17 @@ namespace Play
         /// <summary>The game's and the stand-ins' types by name.</summary>
         public static Type T(string name)
         {
-            if (s_Types == null)
-            {
-                s_Types = new Dictionary<string, Type>();
-                foreach (Assembly a in new[] { s_Stubs, Assembly.Load("Src") })
-                    foreach (Type t in a.GetTypes())
-                        if (!t.IsNested && !t.IsGenericTypeDefinition) s_Types[t.Name] = t;
-            }
             Type r;
-            return s_Types.TryGetValue(name, out r) ? r : null;
+            return Types.TryGetValue(name, out r) ? r : null;
+        }
+
+        static Dictionary<string, Type> Types
+        {
+            get
+            {
+                return s_Types ?? (s_Types = new[] { s_Stubs, Assembly.Load("Src") }.SelectMany(a => a.GetTypes())
+                    .Where(t => !t.IsNested && !t.IsGenericTypeDefinition).ToDictionary(t => t.Name));
+            }
         }
 
         static bool IsSingleton(Type t)
@@ -96,13 +98,12 @@ namespace Play
         {
             if (!(scene is int i && i == 1) && !"loading".Equals(scene)) return;
             if (s_Places.Count == 0) SceneTable();
-            T("GameObject");
             s_Single.Clear();
             s_Links.Clear();
             s_Prefabs = new GameObject("(prefabs)");
             s_Prefabs.SetActive(false);
 
-            List<Type> singles = s_Types.Values.Where(IsSingleton).OrderBy(t => Array.IndexOf(Late, t.Name)).ThenBy(t => t.Name).ToList();
+            List<Type> singles = Types.Values.Where(IsSingleton).OrderBy(t => Array.IndexOf(Late, t.Name)).ThenBy(t => t.Name).ToList();
             var placed = new HashSet<string>(s_Places.Where(p => p.At != null || p.Under != null).Select(p => p.Type));
             foreach (Type t in singles)
                 if (!placed.Contains(t.Name)) s_Single[t] = new GameObject(t.Name).AddComponent(t);
@@ -145,11 +146,10 @@ namespace Play
         {
             Spec spec;
             if (!s_Fields.TryGetValue(f.DeclaringType.Name + "." + f.Name, out spec)) spec = new Spec();
-            if (spec.None) return;
             Type type = f.FieldType;
             object value = f.GetValue(c);
-            if (spec.Link != null) { Link(c, f, spec.Link); return; }
-            if (type == typeof(string)) { if (value == null) f.SetValue(c, ""); }
+            if (spec.None) return;
+            if (spec.Link != null) Link(c, f, spec.Link);
             else if (type.IsArray && type.GetArrayRank() == 1)
             {
                 Type e = type.GetElementType();
@@ -164,14 +164,15 @@ namespace Play
                     else if (typeof(UnityEngine.Object).IsAssignableFrom(e)) a.SetValue(Asset(e, name), i);
                 }
             }
-            else if (value != null) { }
+            else if (value != null) return;
+            else if (type == typeof(string)) f.SetValue(c, "");
             else if (IsSceneRef(type))
             {
                 if (IsSingleton(type)) Link(c, f, null);
                 else if (!path.Contains(type)) f.SetValue(c, Make(type, c.gameObject, spec.Name ?? f.Name, spec, -1, path));
             }
             else if (typeof(UnityEngine.Object).IsAssignableFrom(type)) f.SetValue(c, Asset(type, f.Name));
-            else if (type.IsClass && !typeof(Delegate).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null
+            else if (type.IsClass && type.GetConstructor(Type.EmptyTypes) != null
                 && (type.IsDefined(typeof(SerializableAttribute), false) || type.Namespace == "UnityEngine" || typeof(IList).IsAssignableFrom(type)))
                 f.SetValue(c, Activator.CreateInstance(type));
         }
@@ -258,42 +259,37 @@ namespace Play
         // ---- buttons the Inspector joins to handlers ----
         static void Wire(string path, string handler)
         {
+            string[] parts = handler.Split('.', '(', ')');
+            MethodInfo m = T(parts[0]) == null ? null : T(parts[0]).GetMethod(parts[1]);
+            if (handler != "close" && m == null) return;
             if (!path.Contains('/'))
             {
                 // An EventDelegate list of a singleton, e.g. "AdsController.onVideoFinished".
                 string[] tf = path.Split('.');
                 Component single;
-                Action call = Handler(null, handler);
-                if (call != null && T(tf[0]) != null && s_Single.TryGetValue(T(tf[0]), out single))
-                    ((List<EventDelegate>)single.GetType().GetField(tf[1]).GetValue(single)).Add(new EventDelegate(() => call()));
+                if (T(tf[0]) != null && s_Single.TryGetValue(T(tf[0]), out single))
+                    ((List<EventDelegate>)single.GetType().GetField(tf[1]).GetValue(single)).Add(Handler(null, m, parts));
                 return;
             }
             int slash = path.LastIndexOf('/');
-            string[] tm = handler.Split('.', '(');
-            if (handler != "close" && (T(tm[0]) == null || T(tm[0]).GetMethod(tm[1]) == null)) return;
             GameObject go = Path(path) ?? Child(Path(path.Substring(0, slash)), path.Substring(slash + 1));
-            Action click = Handler(go, handler);
             if (go.GetComponent<BoxCollider>() == null) go.AddComponent<BoxCollider>();
             UIButton button = go.GetComponent<UIButton>() ?? go.AddComponent<UIButton>();
-            button.onClick.Add(new EventDelegate(() => click()));
+            button.onClick.Add(Handler(go, m, parts));
         }
 
         /// <summary>"close" hides the button's parent; "Type.Method" calls it on the nearest
         /// holder of that type from the button up, else on the scene's one; "Type.Method(path)"
         /// calls a static method with the object at that path.</summary>
-        static Action Handler(GameObject button, string handler)
+        static EventDelegate Handler(GameObject button, MethodInfo m, string[] parts)
         {
-            if (handler == "close") return () => button.transform.parent.gameObject.SetActive(false);
-            string[] parts = handler.Split('.', '(', ')');
-            Type t = T(parts[0]);
-            MethodInfo m = t == null ? null : t.GetMethod(parts[1]);
-            if (m == null) return null;
-            if (m.IsStatic) return () => Invoke(m, null, parts.Length > 2 ? new object[] { Path(parts[2]) } : null);
+            if (m == null) return new EventDelegate(() => button.transform.parent.gameObject.SetActive(false));
+            if (m.IsStatic) return new EventDelegate(() => Invoke(m, null, parts.Length > 2 ? new object[] { Path(parts[2]) } : null));
             Component target = null;
             for (Transform p = button == null ? null : button.transform; p != null && target == null; p = p.parent)
-                target = p.GetComponent(t);
-            if (target == null) target = All().Select(g => g.GetComponent(t)).FirstOrDefault(x => x != null);
-            return () => Invoke(m, target, null);
+                target = p.GetComponent(m.DeclaringType);
+            if (target == null) target = All().Select(g => g.GetComponent(m.DeclaringType)).FirstOrDefault(x => x != null);
+            return new EventDelegate(() => Invoke(m, target, null));
         }
 
         static void Invoke(MethodInfo m, object target, object[] args)

@@ -50,11 +50,7 @@ namespace Play
                     break;
                 case "click":
                     GameObject go = One(arg, w);
-                    if (go != null)
-                    {
-                        UICamera.Click(go);
-                        Frames(1);
-                    }
+                    if (go != null) Click(go);
                     break;
                 case "tap":
                     for (int i = arg == null ? 1 : int.Parse(arg); i > 0; i--) Tap();
@@ -83,6 +79,15 @@ namespace Play
                 Engine.Frame();
                 Scene.Complete();
             }
+        }
+
+        /// <summary>A click on the object as NGUI delivers it, then one frame.</summary>
+        public static void Click(GameObject go)
+        {
+            Scene.Clicked = go;
+            UICamera.Click(go);
+            Scene.Clicked = null;
+            Frames(1);
         }
 
         /// <summary>A finger touches the play area (the middle of Touch_Panel) for one frame.</summary>

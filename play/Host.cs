@@ -21,11 +21,11 @@ namespace Play
         /// and PlayerPrefs read afresh, the game scene loaded, its first frame run.</summary>
         public static void Start(int? seed = null)
         {
+            Engine.ClearScene();
             if (s_Statics == null) s_Statics = Statics();
             else foreach (var s in s_Statics) s.Key.SetValue(null, Copy(s.Value));
             PlayerPrefs.Reload();
             if (seed.HasValue) UnityEngine.Random.InitState(seed.Value);
-            Engine.ClearScene();
             Engine.Errors.Clear();
             SceneManager.Builder = Scene.Build;
             Engine.BeginScene();

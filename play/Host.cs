@@ -105,6 +105,7 @@ namespace Play
             return found.Count == 1 ? found[0] : null;
         }
 
+        /// <summary>Every object of that name or path end.</summary>
         public static List<GameObject> FindAll(string name, bool includeInactive = false)
         {
             string[] names = name.Split('/');

@@ -193,7 +193,7 @@ namespace Play
             Transform made = parent.transform.Find(name);
             GameObject go = made != null ? made.gameObject : Child(parent, name);
             Component c = type == typeof(GameObject) ? null : type == typeof(Transform) ? go.transform : go.AddComponent(type);
-            c = Dress(go, c, spec.Add, spec.Set, spec.Off, index) ?? c;
+            c = Dress(go, c, spec.Add, spec.Set, spec.Off, index);
             foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) Fill(mb, path);
             return type == typeof(GameObject) ? (object)go : c;
         }

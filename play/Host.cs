@@ -84,18 +84,17 @@ namespace Play
         /// <summary>A click on the object as NGUI delivers it, then one frame.</summary>
         public static void Click(GameObject go)
         {
-            Scene.Clicked = go;
             UICamera.Click(go);
-            Scene.Clicked = null;
             Frames(1);
         }
 
-        /// <summary>A finger touches the play area (the middle of Touch_Panel) for one frame.</summary>
+        /// <summary>A finger touches the play area (the middle of Touch_Panel), then a fifth of a
+        /// second passes: a player's pace, which the effects pools are sized for.</summary>
         public static void Tap()
         {
             GameObject panel = Scene.All().FirstOrDefault(g => g.name == "Touch_Panel");
             Input.Press(panel != null ? panel.transform.position : Vector3.zero);
-            Frames(1);
+            Frames(6);
         }
 
         /// <summary>The one object of that name ("Parent/Name" where names repeat), or null.</summary>

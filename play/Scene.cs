@@ -285,18 +285,14 @@ namespace Play
         {
             if (m == null) return new EventDelegate(() => button.transform.parent.gameObject.SetActive(false));
             if (m.IsStatic) return new EventDelegate(() => Invoke(m, null, parts.Length > 2 ? new object[] { Path(parts[2]) } : null));
-            return new EventDelegate(() =>
-            {
-                // From the object clicked, so that a copy of a template calls its own copy.
-                Component target = null;
-                for (Transform p = (Clicked ?? button ?? s_Prefabs).transform; p != null && target == null; p = p.parent)
-                    target = p.GetComponent(m.DeclaringType);
-                Invoke(m, target ?? All().Select(g => g.GetComponent(m.DeclaringType)).FirstOrDefault(x => x != null), null);
-            });
+            // On the nearest holder of that type from the button up, else on the scene's one; a
+            // copy of the button calls its own copy's holder (Instantiate remaps the target).
+            Component target = null;
+            for (Transform p = (button ?? s_Prefabs).transform; p != null && target == null; p = p.parent)
+                target = p.GetComponent(m.DeclaringType);
+            target = target ?? All().Select(g => g.GetComponent(m.DeclaringType)).FirstOrDefault(x => x != null);
+            return new EventDelegate((EventDelegate.Callback)Delegate.CreateDelegate(typeof(EventDelegate.Callback), target, m));
         }
-
-        /// <summary>The object the host clicks, while the click runs.</summary>
-        public static GameObject Clicked;
 
         static void Invoke(MethodInfo m, object target, object[] args)
         {

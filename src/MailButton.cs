@@ -55,7 +55,7 @@ public class MailButton : MonoBehaviour {
                 readLabel.enabled = false;
                 mailPanel.setup(mailIndex);
             }
+            ispressing = false;
         }
-        ispressing = false;
     }
 }

@@ -203,10 +203,27 @@ namespace UnityEngine
                     else if (v is IList l && v.GetType().IsGenericType)
                     {
                         var n = (IList)Activator.CreateInstance(v.GetType());
-                        foreach (object e in l) n.Add(e is Object eo && map.TryGetValue(eo, out Object m) ? m : e);
+                        foreach (object e in l) n.Add(e is Object eo && map.TryGetValue(eo, out Object m) ? m : Rebind(e, map));
                         f.SetValue(c, n);
                     }
                 }
+        }
+
+        static readonly MethodInfo s_MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        /// <summary>A serialized handler (such as NGUI's EventDelegate) whose target is inside the
+        /// copy is copied to call the copy's target, as Unity remaps it.</summary>
+        static object Rebind(object e, Dictionary<Object, Object> map)
+        {
+            if (e == null || e is string || e.GetType().IsValueType) return e;
+            object copy = null;
+            foreach (FieldInfo f in e.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                if (f.GetValue(e) is Delegate d && d.Target is Object t && map.TryGetValue(t, out Object m))
+                {
+                    if (copy == null) copy = s_MemberwiseClone.Invoke(e, null);
+                    f.SetValue(copy, Delegate.CreateDelegate(d.GetType(), m, d.Method));
+                }
+            return copy ?? e;
         }
 
         // ---- Destroy ----

@@ -17,6 +17,10 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get; private set; }
         public static int frameCount { get; private set; }
 
+        /// <summary>Host-facing (not Unity's): the device sleeps for that long; the wall clock
+        /// (realtimeSinceStartup) moves on, game time does not.</summary>
+        public static void Sleep(float seconds) { realtimeSinceStartup += seconds; }
+
         internal static void Advance()
         {
             frameCount++;

@@ -14,19 +14,20 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
+        static double s_Real;
+        public static float realtimeSinceStartup { get { return (float)s_Real; } }
         public static int frameCount { get; private set; }
 
         /// <summary>Host-facing (not Unity's): the device sleeps for that long; the wall clock
         /// (realtimeSinceStartup) moves on, game time does not.</summary>
-        public static void Sleep(float seconds) { realtimeSinceStartup += seconds; }
+        public static void Sleep(float seconds) { s_Real += seconds; }
 
         internal static void Advance()
         {
             frameCount++;
             deltaTime = FrameLength * timeScale;
             time += deltaTime;
-            realtimeSinceStartup += FrameLength;
+            s_Real += FrameLength;
         }
     }
 

@@ -211,9 +211,11 @@ namespace Play
                 foreach (string pair in set.Split(' '))
                 {
                     string[] kv = pair.Split('=');
-                    Component holder = go.GetComponents<Component>().Prepend(c).First(x => x != null && x.GetType().GetField(kv[0]) != null);
+                    Component holder = go.GetComponents<Component>().Prepend(c).First(x => x != null && x.GetType().GetMember(kv[0]).Length > 0);
                     FieldInfo f = holder.GetType().GetField(kv[0]);
-                    f.SetValue(holder, Parse(f.FieldType, kv[1].Replace("#", index.ToString())));
+                    PropertyInfo p = holder.GetType().GetProperty(kv[0]);   // e.g. a widget's enabled
+                    if (f != null) f.SetValue(holder, Parse(f.FieldType, kv[1].Replace("#", index.ToString())));
+                    else p.SetValue(holder, Parse(p.PropertyType, kv[1]));
                 }
             if (off) go.SetActive(false);
             return c;

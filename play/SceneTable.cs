@@ -151,6 +151,7 @@ namespace Play
             Button("PXHUD/mailPanel/collectButton", "MailPanel.collectReward");
             Button("PXHUD/mailPanel/closeBtn", "close");
             Put("CheckinTab", at: "PXHUD/checkinPanel");
+            Field("CheckinButt.tick", set: "enabled=false");           // days not yet claimed show no tick
             Button("PXHUD/checkinPanel/closeBtn", "close");
             Put("NewMail", under: "PXHUD/menu");
             Field("NewMail.m_NewMailMask", off: true);

@@ -183,6 +183,7 @@ namespace ZallaDexLogin
             loginTime = ServerTime;
             NewDay();
             Commit();
+            playerStats = Copy(account["playerStats"]);
             callback(null, playerInfo.pid);
         }
 
@@ -236,7 +237,11 @@ namespace ZallaDexLogin
             }
         }
 
-        /// <summary>Writes the state and refreshes what the game reads from the signed-in account.</summary>
+        /// <summary>
+        /// Writes the state and refreshes what the game reads from the signed-in account; the
+        /// stats only where an answer carries them (sign-in, reports, a stat's query), as the game
+        /// sets some there itself (HeroReincarnGO's pstate) for its next report.
+        /// </summary>
         static void Commit()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
@@ -253,7 +258,6 @@ namespace ZallaDexLogin
             info.checkinTotal = a["checkinTotal"].AsInt;
             info.canCheckin = a["lastCheckin"].Value != Today;
             playerInfo = info;
-            playerStats = Copy(a["playerStats"]);
             Achieve = Copy(a["Achieve"]);
             DailyDone = Copy(a["DailyDone"]);
             ItemList = Copy(a["ItemList"]);
@@ -365,6 +369,7 @@ namespace ZallaDexLogin
             }
             stat.AsDouble = query.action == StatsAction.set ? query.value : query.action == StatsAction.earn ? value + query.value : value - query.value;
             Commit();
+            playerStats[query.stat] = stat.Value;
             callback(null, playerStats[query.stat].Value);
         }
 
@@ -427,6 +432,7 @@ namespace ZallaDexLogin
                 if (data["dailyDone"].Value.Length > 0) Store("DailyDone", entry.Key, data["dataValueDaily"].AsDouble, inc, false);
             }
             Commit();
+            playerStats = Copy(s_Account["playerStats"]);
             callback(null, Copy(playerStats));
         }
 

@@ -423,6 +423,8 @@ namespace ZallaDexLogin
                 JSONNode data = entry.Value;
                 if (!(data is JSONClass))
                 {
+                    // pstate 0 is every report but a ranked rebirth's: an entered ranking stays.
+                    if (entry.Key == "pstate" && data.AsInt == 0) continue;
                     s_Account["playerStats"][entry.Key] = JSONNode.Parse(data.ToString());
                     continue;
                 }

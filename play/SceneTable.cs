@@ -86,6 +86,8 @@ namespace Play
             Field("RankState.m_IsGotoRankPanel", off: true);
             Put("RankButton", under: Ctl + "m_RankBtn/m_RankPanel", name: "generalTab", set: "isType=General");
             Put("RankButton", under: Ctl + "m_RankBtn/m_RankPanel", name: "rankTab", set: "isType=Rank");
+            Put("UILabel", under: Ctl + "m_RankBtn/m_RankPanel", name: "m_RankInfo");   // one rank info, shared by the tabs
+            Field("RankButton.m_RankInfo", link: Ctl + "m_RankBtn/m_RankPanel/m_RankInfo");
             Field("UI_Control.m_EnterDailyBut", under: "m_DailyBossBtn");  // entering hides the enter button's parent
             Button(Menu + "dailyBossBtn", "OpenPanelButton.Open(PxTapGameControl/m_DailyBossUI)");
             Button("PxTapGameControl/m_DailyBossUI/closeBtn", "close");

@@ -33,7 +33,12 @@ public class PetAbility : MonoBehaviour
         if (i_Mode == 2)
             _effect = ObjectPool.instance.GetObj<GFX>("Summon");
         else if (i_Mode == 4)
+        {
+            // A revival (PetDeath pays for it without setting the state) brings the pet to life
+            // with the state its level gives, as RebornPet does.
+            PetForm.instance.m_State[m_Number] = PxTapGameControl.instance.m_Clontrol.m_SummonPetField.m_Item[m_Number].GetLearningSkills(PetForm.instance.GetLv(m_Number));
             _effect = ObjectPool.instance.GetObj<GFX>("Rebirth");
+        }
         if (_effect != null)
             _effect.Setup(transform.position);
         // One attack loop a pet, also when it is opened again while on the field.

@@ -19,7 +19,7 @@ namespace UnityEngine
         internal MonoBehaviour m_Owner;
         internal object m_Wait;
         internal int m_Frame;
-        internal float m_Until;
+        internal double m_Until;
         internal Coroutine m_Child;
         internal bool m_Done;
 
@@ -28,7 +28,7 @@ namespace UnityEngine
             if (m_Wait is WaitForEndOfFrame || m_Wait is WaitForFixedUpdate) return false;
             if (m_Wait is Coroutine c) return c.m_Done;
             if (m_Wait is WWW w) return w.isDone;
-            if (m_Wait is WaitForSeconds) return Time.time >= m_Until && m_Frame < Time.frameCount;
+            if (m_Wait is WaitForSeconds) return Time.s_Time + 1e-6 >= m_Until && m_Frame < Time.frameCount;
             return m_Frame < Time.frameCount;
         }
 
@@ -41,7 +41,7 @@ namespace UnityEngine
             if (!more || m_Done) { Stop(); return; }
             m_Wait = m_Routine.Current;
             m_Frame = Time.frameCount;
-            if (m_Wait is WaitForSeconds s) m_Until = Time.time + s.m_Seconds;
+            if (m_Wait is WaitForSeconds s) m_Until = Time.s_Time + s.m_Seconds;
             else if (m_Wait is IEnumerator e) m_Wait = m_Child = m_Owner.StartCoroutine(e);
         }
 

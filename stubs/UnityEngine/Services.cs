@@ -12,7 +12,8 @@ namespace UnityEngine
     {
         public const float FrameLength = 1f / 30;
         public static float timeScale = 1;
-        public static float time { get; private set; }
+        internal static double s_Time;
+        public static float time { get { return (float)s_Time; } }
         public static float deltaTime { get; private set; }
         static double s_Real;
         public static float realtimeSinceStartup { get { return (float)s_Real; } }
@@ -26,7 +27,7 @@ namespace UnityEngine
         {
             frameCount++;
             deltaTime = FrameLength * timeScale;
-            time += deltaTime;
+            s_Time += deltaTime;
             s_Real += FrameLength;
         }
     }

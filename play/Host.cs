@@ -16,6 +16,8 @@ namespace Play
     public static class Host
     {
         static Dictionary<FieldInfo, object> s_Statics;
+        // Objects that readonly statics hold (SettingData.instance), with a copy of their first state.
+        static List<KeyValuePair<object, object>> s_Held = new List<KeyValuePair<object, object>>();
 
         /// <summary>Starts the game as a new run of the program would: the scripts' static state
         /// and PlayerPrefs read afresh, the game scene loaded, its first frame run.</summary>
@@ -24,6 +26,9 @@ namespace Play
             Engine.ClearScene();
             if (s_Statics == null) s_Statics = Statics();
             else foreach (var s in s_Statics) s.Key.SetValue(null, Copy(s.Value));
+            foreach (var h in s_Held)
+                foreach (FieldInfo f in h.Key.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    f.SetValue(h.Key, Copy(f.GetValue(h.Value)));
             PlayerPrefs.Reload();
             if (seed.HasValue) UnityEngine.Random.InitState(seed.Value);
             Engine.Errors.Clear();
@@ -144,6 +149,8 @@ namespace Play
                 RuntimeHelpers.RunClassConstructor(t.TypeHandle);
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (!f.IsLiteral && !f.IsInitOnly) values[f] = Copy(f.GetValue(null));
+                    else if (f.IsInitOnly && f.GetValue(null) is object v && v.GetType().Assembly == t.Assembly && v.GetType().IsClass)
+                        s_Held.Add(new KeyValuePair<object, object>(v, typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null)));
             }
             return values;
         }

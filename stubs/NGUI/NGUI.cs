@@ -132,9 +132,12 @@ public static class NGUITools
 public static class UICamera
 {
     /// <summary>Host-facing: a tap on the object, as NGUI delivers it: OnPress(true),
-    /// OnPress(false), then OnClick, each sent to the object's scripts.</summary>
+    /// OnPress(false), then OnClick, each sent to the object's scripts; none where the object's
+    /// collider is disabled.</summary>
     public static void Click(GameObject go)
     {
+        Collider box = go.GetComponent<Collider>();
+        if (box != null && !box.enabled) return;
         go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
         go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
         if (go.activeInHierarchy) go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);

@@ -77,6 +77,8 @@ namespace Play
             Field("AFItem.m_AFInfo", link: Ctl + "m_ArtifactField/AFInfo");
             Field("OtherItemField.m_CashItem", size: 6, set: "m_CashNumber=#");
             Field("CashItem.m_Btn", add: "BoxCollider");
+            Field("CashItem.m_GemTxt", under: "m_GemValue");        // each price shows with its own face
+            Field("CashItem.m_FreeCountTxt", under: "m_FreeValue");
             Put("BuyLevelxN", under: Ctl + "m_CharacterSkillField", set: "m_Page=0");
             Put("BuyLevelxN", under: Ctl + "m_SummonPetField", set: "m_Page=1");
             Field("BuyLevelxN.m_Btn", size: 4, name: "levelx1Btn,levelx10Btn,levelx100Btn,levelxMaxBtn");

@@ -21,6 +21,10 @@ public class EquipmentShop : MonoBehaviour
     /// </summary>
     static readonly int[] m_FirstId = { 100, 201, 301, 400, 501, 601 };
     static readonly int[] m_LastId = { 130, 211, 313, 410, 516, 610 };
+    /// <summary>
+    /// The server counts of the items drawn by grade, which the stock's share reports.
+    /// </summary>
+    static readonly string[] m_GradeStat = { "NormalWP", "RareWP", "LegendWP" };
 
     /// <summary>
     /// Called by EquipmentField.Start, since the shop may be hidden when the game starts.
@@ -57,7 +61,10 @@ public class EquipmentShop : MonoBehaviour
             int group = Random.Range(0, 6);
             string id = Random.Range(m_FirstId[group], m_LastId[group] + 1).ToString();
             int roll = Random.Range(0, 100);
-            EquipmentFrom.EarnEM(id, (roll < 5) ? 3 : (roll < 30) ? 2 : 1);
+            int grade = (roll < 5) ? 3 : (roll < 30) ? 2 : 1;
+            EquipmentFrom.EarnEM(id, grade);
+            ZallaDexLogin.GameServer.statsQuery(new ZallaDexLogin.StatsQuery(ZallaDexLogin.StatsAction.earn, m_GradeStat[grade - 1], 1),
+                new ZallaDexLogin.ZallaDexProfileCallback(PxTapGameControl.instance.NowUpdateUI));
             m_EarnEM.m_Item[i].SetEMList(group, EquipmentInfo.FindEM(group, id), false);
         }
         m_EarnEM.SetBoxEM(i_Count);

@@ -69,7 +69,7 @@ namespace Play
             Field("UI_Control.m_AFLabel", add: "UIMove", set: "fadeInSpeed=2 flyInSpeed=2");
             Field("CharacterSkillField.m_HeroSkillItem", size: 6);
             Field("SummonPetField.m_Item", size: 33);
-            Field("ArtifactField.m_AFItem", size: 30);
+            Field("ArtifactField.m_AFItem", size: 30, off: true);   // a row shows once its artifact is owned (SetInfor)
             Field("ArtifactField.m_AFBuyItem", add: "BoxCollider");
             Field("AFBuyItem.m_AFShow", off: true);
             Field("ArtifactShow.m_Btn", link: Ctl + "m_ArtifactField/m_AFBuyItem");

@@ -62,7 +62,8 @@ public class HeroItem : MonoBehaviour
         HeroForm.instance.m_AttackDamage = Math.Floor(HeroForm.instance.m_AttackDamage * Math.Pow(1.06, count)) + count;
         HeroForm.instance.m_SpendCoin = HeroForm.instance.m_SpendCoin * Math.Pow(1.075, count);
         GFX _fx = ObjectPool.instance.GetObj<GFX>("LevelUP");
-        if (_fx != null)
+        // The hero comes on the field a few seconds after the game starts.
+        if (_fx != null && PxTapGameControl.instance.m_NowCharacter != null)
         {
             _fx.Setup(PxTapGameControl.instance.m_NowCharacter.transform.position);
         }

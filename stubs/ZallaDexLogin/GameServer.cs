@@ -42,7 +42,9 @@ namespace ZallaDexLogin
         static string s_Lang = "en";
         static string s_Game;
         static string s_Version;
-        static readonly DateTime s_Start = DateTime.Now.AddSeconds(-Time.realtimeSinceStartup);
+        // The start's wall clock in whole seconds, as the game keeps times (DateTime.ToString), so
+        // a time the game stores and reads back keeps its distance to the engine's clock.
+        static readonly DateTime s_Start = DateTime.Today.AddSeconds(Math.Floor(DateTime.Now.TimeOfDay.TotalSeconds) - Time.realtimeSinceStartup);
 
         static GameServer()
         {

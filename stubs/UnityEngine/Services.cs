@@ -129,13 +129,9 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { if (Values.Remove(key)) Write(); }
-        public static void DeleteAll() { Values.Clear(); Write(); }
-        public static void Save() { }
         public static void SetString(string key, string value) { Set(key, "s" + value); }
-        public static void SetInt(string key, int value) { Set(key, "i" + value); }
         public static void SetFloat(string key, float value) { Set(key, "f" + value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
         public static string GetString(string key, string defaultValue = "") { return Get(key, 's') ?? defaultValue; }
-        public static int GetInt(string key, int defaultValue = 0) { string v = Get(key, 'i'); return v == null ? defaultValue : int.Parse(v); }
         public static float GetFloat(string key, float defaultValue = 0)
         {
             string v = Get(key, 'f');

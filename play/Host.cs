@@ -60,6 +60,12 @@ namespace Play
                 case "tap":
                     for (int i = arg == null ? 1 : int.Parse(arg); i > 0; i--) Tap();
                     break;
+                case "focus":
+                    // The app goes to the background (off) or comes back (on), as the player tells the scripts.
+                    foreach (GameObject g in Scene.All().Where(g => g.activeInHierarchy).ToArray())
+                        g.SendMessage("OnApplicationFocus", arg == "on", SendMessageOptions.DontRequireReceiver);
+                    Frames(1);
+                    break;
                 case "show":
                     GameObject under = arg == null ? null : One(arg, w);
                     if (arg == null || under != null)
@@ -69,7 +75,7 @@ namespace Play
                                     w.WriteLine(PathOf(label.gameObject) + ": " + label.text.Replace("\n", "\\n"));
                     break;
                 default:
-                    w.WriteLine("unknown command: " + a[0] + " (wait S, click NAME, tap [N], show [NAME], quit)");
+                    w.WriteLine("unknown command: " + a[0] + " (wait S, click NAME [N], tap [N], show [NAME [N]], focus off|on, quit)");
                     break;
             }
             return w.ToString();
@@ -130,12 +136,17 @@ namespace Play
             return path;
         }
 
+        /// <summary>The one active object of that name, or with "NAME N" the N-th of several as listed.</summary>
         static GameObject One(string name, TextWriter w)
         {
             List<GameObject> found = name == null ? new List<GameObject>() : FindAll(name);
-            if (found.Count == 1) return found[0];
+            int n = 0, space = name == null ? -1 : name.LastIndexOf(' ');
+            if (found.Count == 0 && space > 0 && int.TryParse(name.Substring(space + 1), out n))
+                found = FindAll(name = name.Substring(0, space));
+            if (n > 0 && n <= found.Count) return found[n - 1];
+            if (found.Count == 1 && n == 0) return found[0];
             if (found.Count == 0) w.WriteLine("no active object named " + name);
-            else w.WriteLine(found.Count + " active objects named " + name + ": " + string.Join(", ", found.Select(PathOf)));
+            else w.WriteLine(found.Count + " active objects named " + name + " (NAME N picks one): " + string.Join(", ", found.Select((g, i) => (i + 1) + " " + PathOf(g))));
             return null;
         }
 

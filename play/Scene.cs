@@ -189,7 +189,8 @@ namespace Play
         static object Make(Type type, GameObject owner, string name, Spec spec, int index, List<Type> path)
         {
             if (type.IsAbstract) return null;
-            GameObject parent = spec.Prefab ? s_Prefabs : spec.Under != null ? (owner.transform.Find(spec.Under) ?? Child(owner, spec.Under).transform).gameObject : owner;
+            string under = spec.Under == null ? null : spec.Under.Replace("#", index.ToString());   // # is the array index
+            GameObject parent = spec.Prefab ? s_Prefabs : under != null ? (owner.transform.Find(under) ?? Child(owner, under).transform).gameObject : owner;
             Transform made = parent.transform.Find(name);
             GameObject go = made != null ? made.gameObject : Child(parent, name);
             Component c = type == typeof(GameObject) ? null : type == typeof(Transform) ? go.transform : go.AddComponent(type);

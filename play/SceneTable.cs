@@ -13,6 +13,7 @@ namespace Play
         static readonly string[] Late = { "PxTapGameControl", "PXInit", "PXHUD" };
 
         const string Ctl = "PxTapGameControl/m_Clontrol/";
+        const string Fp = Ctl + "m_FeaturesPanelUI/";             // the menu's panel holds its five fields
         const string Menu = "PXHUD/menu/";
 
         static void SceneTable()
@@ -47,7 +48,7 @@ namespace Play
             Field("LevelBakemono.m_Bakemono", size: 6, off: true, name: "Bakemono0,Bakemono1,Bakemono2,Bakemono3,Bakemono4,Bakemono5");
             Field("HeroChange.m_HeroBtn", size: 5);
             Field("HeroChange.m_Lock", size: 5);
-            Button(Ctl + "m_CharacterSkillField/heroListBtn", "PxTapGameControl.GetHero");
+            Button(Fp + "m_CharacterSkillField/heroListBtn", "PxTapGameControl.GetHero");
             Field("PxTapGameControl.m_WobblePanel", size: 1);
             Field("PxTapGameControl.m_VipIcon", size: 1);
             Field("PxTapGameControl.m_TouchPanel", name: "Touch_Panel");
@@ -59,6 +60,8 @@ namespace Play
             Field("PxTapGameControl.m_DailyBossUI", off: true);
             Field("PxTapGameControl.m_RewardPanelUI", off: true);
             Field("PxTapGameControl.m_Tanjian", set: "m_ShowQuantity=10");
+            foreach (string f in new[] { "m_CharacterSkillField", "m_SummonPetField", "m_ArtifactField", "m_OtherItemField", "m_EquipmentField", "m_CloseFeaturesBtn" })
+                Field("UI_Control." + f, under: "m_FeaturesPanelUI");
             Field("UI_Control.m_PetDeathPanel", off: true, set: "m_rowHeight=100");
             Field("UI_Control.m_HeroSkill", size: 6);
             Field("UI_Control.m_OfflineCoinBtn", off: true);
@@ -72,20 +75,23 @@ namespace Play
             Field("ArtifactField.m_AFItem", size: 30, off: true);   // a row shows once its artifact is owned (SetInfor)
             Field("ArtifactField.m_AFBuyItem", add: "BoxCollider");
             Field("AFBuyItem.m_AFShow", off: true);
-            Field("ArtifactShow.m_Btn", link: Ctl + "m_ArtifactField/m_AFBuyItem");
-            Put("AFInfo", under: Ctl + "m_ArtifactField", off: true);
-            Field("AFItem.m_AFInfo", link: Ctl + "m_ArtifactField/AFInfo");
+            Field("ArtifactShow.m_Btn", link: Fp + "m_ArtifactField/m_AFBuyItem");
+            Put("AFInfo", under: Fp + "m_ArtifactField", off: true);
+            Field("AFItem.m_AFInfo", link: Fp + "m_ArtifactField/AFInfo");
+            Button(Fp + "m_ArtifactField/AFInfo/closeBtn", "close");
             Field("OtherItemField.m_CashItem", size: 6, set: "m_CashNumber=#");
             Field("CashItem.m_Btn", add: "BoxCollider");
             Field("CashItem.m_GemTxt", under: "m_GemValue");        // each price shows with its own face
             Field("CashItem.m_FreeCountTxt", under: "m_FreeValue");
-            Put("BuyLevelxN", under: Ctl + "m_CharacterSkillField", set: "m_Page=0");
-            Put("BuyLevelxN", under: Ctl + "m_SummonPetField", set: "m_Page=1");
+            Put("BuyLevelxN", under: Fp + "m_CharacterSkillField", set: "m_Page=0");
+            Put("BuyLevelxN", under: Fp + "m_SummonPetField", set: "m_Page=1");
             Field("BuyLevelxN.m_Btn", size: 4, name: "levelx1Btn,levelx10Btn,levelx100Btn,levelxMaxBtn");
             Put("OfflineCoin", at: Ctl + "m_OfflineCoinBtn");
             Put("RankState", at: Ctl + "m_RankBtn");
             Field("RankState.m_RankPanel", off: true);
             Field("RankState.m_IsGotoRankPanel", off: true);
+            Button(Ctl + "m_RankBtn/m_RankPanel/closeBtn", "close");
+            Button(Ctl + "m_RankBtn/m_IsGotoRankPanel/closeBtn", "close");
             Put("RankButton", under: Ctl + "m_RankBtn/m_RankPanel", name: "generalTab", set: "isType=General");
             Put("RankButton", under: Ctl + "m_RankBtn/m_RankPanel", name: "rankTab", set: "isType=Rank");
             Put("UILabel", under: Ctl + "m_RankBtn/m_RankPanel", name: "m_RankInfo");   // one rank info, shared by the tabs
@@ -125,7 +131,7 @@ namespace Play
             Field("EquipmentField.m_EmStateUI", off: true);
             Field("EquipmentField.m_EMlevelUpUI", off: true);
             Field("EquipmentLevelUP.m_Btn", size: 30);              // one row an owned artifact at most
-            Field("EquipmentLevelUP.m_Txt", size: 30);
+            Field("EquipmentLevelUP.m_Txt", size: 30, under: "m_Btn[#]");   // each row's text on its button
             Field("EquipmentShop.m_EarnEM", off: true);
             Field("EarnEquipment.m_Item", size: 12);                // the 3 x 4 reveal grid
             Field("EarnEquipment.m_EmInfo", off: true);
@@ -135,7 +141,7 @@ namespace Play
             Field("HeroEquipmentStock.m_EqItem", size: 31);         // rows of one slot's list (100 ... 130)
             Field("HeroEquipmentStock.m_AllHeros", size: 5);
             Field("HeroEquipmentStock.m_EffectHero", none: true);
-            Field("HeroEquipmentStock.m_ShopUI", link: Ctl + "m_EquipmentField/m_EmShopUI");
+            Field("HeroEquipmentStock.m_ShopUI", link: Fp + "m_EquipmentField/m_EmShopUI");
 
             // ---- HUD ----
             Put("PXHUD", off: true);                                // PXInit.LoadLevel shows it
@@ -148,11 +154,13 @@ namespace Play
             Field("PXHUD.mailPanel", off: true);
             Field("PXHUD.checkinPanel", off: true);
             Put("MailPanel", at: "PXHUD/mailPanel");
-            Field("MailPanel.collectButton", add: "BoxCollider");
+            Field("MailPanel.collectButton", add: "BoxCollider", under: "attachment");   // shown with the open mail's attachment
+            Field("MailPanel.collectLabel", under: "attachment");
+            Field("MailPanel.attachmentLabel", under: "attachment");
             Field("MailController.buttonTemplate", add: "MailButton UISprite");
             Field("MailButton.mailPanel", link: "PXHUD/mailPanel");
             Button("PXHUD/mailPanel/delButton", "MailPanel.deleteMail");
-            Button("PXHUD/mailPanel/collectButton", "MailPanel.collectReward");
+            Button("PXHUD/mailPanel/attachment/collectButton", "MailPanel.collectReward");
             Button("PXHUD/mailPanel/closeBtn", "close");
             Put("CheckinTab", at: "PXHUD/checkinPanel");
             Field("CheckinButt.tick", set: "enabled=false");           // days not yet claimed show no tick

@@ -104,6 +104,7 @@ public class DailyAndSaveTests : GameTest
 
         // A press and release on a row opens that mail.
         Assert.Equal(" ", Label("mailPanel/mailbodyLabel"));
+        Assert.False(Shown("collectButton"));
         Run("click buttonTemplate");
         Assert.StartsWith("From: GM\nSubject: Welcome!", Label("mailPanel/mailbodyLabel"));
         Assert.True(Server.Mail[0].isRead);
@@ -265,7 +266,7 @@ public class DailyAndSaveTests : GameTest
     void Rebirth(string button)
     {
         PXSave.instance.coin = 1e6;
-        Run("click m_ChUIMenuBut", "click levelxMaxBtn", "click m_HeroItem/m_BuyBtn", "click m_HeroReItem/" + button);
+        Run("click levelxMaxBtn", "click m_HeroItem/m_BuyBtn", "click m_HeroReItem/" + button);
     }
 
     static string RankSprite()
@@ -302,6 +303,8 @@ public class DailyAndSaveTests : GameTest
         Assert.True(Shown("m_RankInfo"));
         Run("click generalTab");
         Assert.False(Shown("m_RankInfo"));
+        Run("click m_RankPanel/closeBtn");
+        Assert.False(Shown("m_RankPanel"));
     }
 
     [Fact]

@@ -104,15 +104,14 @@ public class HudAndWidgetTests : GameTest
     /// <summary>The game loses the focus, the device's clock moves on, and the focus comes back.
     /// PXHUD times the absence by DateTime.Now, which nothing here can move, so the moment it
     /// noted is set back by the time away.</summary>
-    static void Away(double minutes)
+    void Away(double minutes)
     {
-        GameObject hud = Host.Find("PXHUD");
-        hud.SendMessage("OnApplicationFocus", false);
+        PXHUD hud = Host.Find("PXHUD").GetComponent<PXHUD>();
+        Run("focus off");
         FieldInfo since = typeof(PXHUD).GetField("suspendTime", BindingFlags.NonPublic | BindingFlags.Instance);
-        since.SetValue(hud.GetComponent<PXHUD>(), ((DateTime)since.GetValue(hud.GetComponent<PXHUD>())).AddMinutes(-minutes));
+        since.SetValue(hud, ((DateTime)since.GetValue(hud)).AddMinutes(-minutes));
         Time.Sleep((float)minutes * 60);
-        hud.SendMessage("OnApplicationFocus", true);
-        Host.Frames(30);
+        Run("focus on", "wait 1");
     }
 
     [Fact]
@@ -194,10 +193,10 @@ public class HudAndWidgetTests : GameTest
         Assert.Equal(4, rooms.Count);
         Assert.Equal("Need 3 more", rooms[0].transform.Find("playerCountLabel").GetComponent<UILabel>().text);
         Assert.Equal("Full", rooms[3].transform.Find("playerCountLabel").GetComponent<UILabel>().text);
-        Host.Click(rooms[0]);
+        Run("click template(Clone) 1");
         Assert.Equal("Mika", Joined());
 
-        Host.Click(rooms[2].transform.Find("playersBtn").gameObject);
+        Run("click template(Clone)/playersBtn 3");
         Assert.Equal("Lin", Label("showPlayer/host"));
         Assert.Equal("Hao ; Wei", Label("showPlayer/players"));
         Host.Click(rooms[2]);

@@ -6,7 +6,8 @@ using Xunit;
 public class PanelTests : GameTest
 {
     const string Ctl = "m_Clontrol/";
-    const string Hero = Ctl + "m_CharacterSkillField/";
+    const string Fp = "m_FeaturesPanelUI/";
+    const string Hero = Fp + "m_CharacterSkillField/";
 
     static PxTapGameControl Game { get { return PxTapGameControl.instance; } }
 
@@ -31,19 +32,20 @@ public class PanelTests : GameTest
     public void MenuTabsShowOneFieldAndToggleThePanel()
     {
         NewPlayer();
-        string[] tabs = { "m_ChUIMenuBut", "m_PetUIMenuBut", "m_AFUIMenuBut", "m_OtUIMenuBut", "m_EmUIMenuBut" };
-        string[] fields = { "m_CharacterSkillField", "m_SummonPetField", "m_ArtifactField", "m_OtherItemField", "m_EquipmentField" };
+        // The hero tab is open from the start, so it comes last.
+        string[] tabs = { "m_PetUIMenuBut", "m_AFUIMenuBut", "m_OtUIMenuBut", "m_EmUIMenuBut", "m_ChUIMenuBut" };
+        string[] fields = { "m_SummonPetField", "m_ArtifactField", "m_OtherItemField", "m_EquipmentField", "m_CharacterSkillField" };
         for (int t = 0; t < tabs.Length; t++)
         {
             Run("click " + tabs[t]);
             for (int f = 0; f < fields.Length; f++)
-                Assert.Equal(f == t, Shown(Ctl + fields[f]));
+                Assert.Equal(f == t, Shown(Fp + fields[f]));
         }
-        Assert.True(Shown("m_FeaturesPanelUI"));
-        Run("click m_EmUIMenuBut");
+        Run("click m_ChUIMenuBut");
         Assert.False(Shown("m_FeaturesPanelUI"));
-        Run("click m_EmUIMenuBut");
-        Assert.True(Shown("m_FeaturesPanelUI"));
+        Assert.Contains("no active object", Run("click m_HeroItem/m_BuyBtn"));
+        Run("click m_ChUIMenuBut");
+        Assert.True(Shown(Fp + "m_CharacterSkillField"));
         Run("click m_CloseFeaturesBtn");
         Assert.False(Shown("m_FeaturesPanelUI"));
         // The paid items tab holds the battle report while it is open.
@@ -162,7 +164,7 @@ public class PanelTests : GameTest
         Assert.Equal("Pet boost No." + (boosted + 1) + " +1", Label("TextEffect/m_Label"));
     }
 
-    const string AF = Ctl + "m_ArtifactField/";
+    const string AF = Fp + "m_ArtifactField/";
 
     [Fact]
     public void ArtifactsAreBoughtWithCrystalsRevealedAndReturnedForGems()
@@ -212,7 +214,7 @@ public class PanelTests : GameTest
         Assert.Equal(0, ArtifactForm.instance.GetAllAFDPS());
     }
 
-    const string EM = Ctl + "m_EquipmentField/";
+    const string EM = Fp + "m_EquipmentField/";
 
     [Fact]
     public void EquipmentIsBoughtRevealedEquippedAndTotalled()
@@ -262,8 +264,8 @@ public class PanelTests : GameTest
         Assert.Equal("Points left:1", Label(EM + "m_EMFreeUpValue"));
         Assert.Equal("Next level : 100", Label(EM + "m_nextLevel"));
         Run("click m_SetEMPointsBtn", "click m_EMlevelUpUI/m_Btn[0]", "click m_EMlevelUpUI/m_Btn[1]");
-        Assert.Equal("+1", Label("m_EMlevelUpUI/m_Txt[0]"));
-        Assert.Equal("+0", Label("m_EMlevelUpUI/m_Txt[1]"));
+        Assert.Equal("+1", Label("m_EMlevelUpUI/m_Btn[0]/m_Txt[0]"));
+        Assert.Equal("+0", Label("m_EMlevelUpUI/m_Btn[1]/m_Txt[1]"));
         Assert.Equal("Points left:0", Label("m_EMlevelUpUI/m_Remain"));
         Assert.Equal("Points left:0", Label(EM + "m_EMFreeUpValue"));
         // The point adds a level to the worn weapon (level 2, 1% a level, 2% more a tier).

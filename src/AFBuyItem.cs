@@ -14,6 +14,7 @@ public class AFBuyItem : MonoBehaviour
     void Start()
     {
         UIEventListener.Get(gameObject).onClick = OnBuyClick;
+        SetSpendLabel();
     }
 
     static double GetSpend()

@@ -46,15 +46,19 @@ public class AFInfo : MonoBehaviour {
 		// either of them also changes every other artifact's DPS.
 		SetAbility(m_AFNumber);
 
-		EquipmentFrom.instance.m_AFPoints[m_AFNumber] = 0;
+		EquipmentFrom.instance.m_AFPoints[m_AFItemNumber] = 0;
 
 		// This closes the gap left by the returned item by moving each later row one place toward
-		// the front, across all three columns. For example, with 5 owned and item 1 returned, the
-		// count becomes 4 and rows 2, 3 and 4 move to 1, 2 and 3.
+		// the front, across all three columns and with its equipment points. For example, with 5
+		// owned and item 1 returned, the count becomes 4 and rows 2, 3 and 4 move to 1, 2 and 3.
 		for(int i=m_AFItemNumber; i<ArtifactForm.instance.GetAFHaveCount(); i++)
-		for(int o=0; o<3; o++)
 		{
-			ArtifactForm.instance.m_AFHave[i, o] = ArtifactForm.instance.m_AFHave[i+1, o];
+			for(int o=0; o<3; o++)
+			{
+				ArtifactForm.instance.m_AFHave[i, o] = ArtifactForm.instance.m_AFHave[i+1, o];
+			}
+			EquipmentFrom.instance.m_AFPoints[i] = EquipmentFrom.instance.m_AFPoints[i+1];
+			EquipmentFrom.instance.m_AFPoints[i+1] = 0;
 		}
 
 		// All 30 list slots are closed first. Otherwise the slot that held the old last entry

@@ -2,7 +2,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// A one-shot effect: Setup shows it at a place and it hides itself after lifeTime seconds.
+/// A one-shot effect: Setup shows it at a place and it hides itself lifeTime seconds after it
+/// shows (later than Setup while a parent is hidden).
 /// </summary>
 public class GFX : MonoBehaviour
 {
@@ -11,7 +12,15 @@ public class GFX : MonoBehaviour
     public void Setup(Vector3 position)
     {
         transform.position = position;
+        if (gameObject.activeInHierarchy)
+        {
+            OnEnable();
+        }
         gameObject.SetActive(true);
+    }
+
+    void OnEnable()
+    {
         StopAllCoroutines();
         StartCoroutine(Life());
     }

@@ -171,6 +171,7 @@ public class MjRoomItem : MBehaviour {
 
 	private void OnInviteSent(string error, string message)
 	{
+		Loading.Hide();
 	}
 
 	public void ShowPlayers()

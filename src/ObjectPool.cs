@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Copies of the effects, made once and handed out again while they are not in use (inactive).
+/// Copies of the effects, made at the start and handed out again while they are not in use
+/// (inactive); when all are in use, one more copy joins the pool.
 /// </summary>
 public class ObjectPool : MonoBehaviour
 {
@@ -24,22 +25,28 @@ public class ObjectPool : MonoBehaviour
         List<Component> list = new List<Component>();
         for (int i = 0; i < count; i++)
         {
-            GameObject go = Instantiate(prefab) as GameObject;
-            go.name = name;
-            go.transform.parent = transform;
-            go.SetActive(false);
-            T obj = go.GetComponent<T>();
-            if (obj == null)
-            {
-                obj = go.AddComponent<T>();
-            }
-            list.Add(obj);
+            list.Add(Copy<T>(prefab, name));
         }
         m_Pool[name] = list;
     }
 
+    T Copy<T>(GameObject original, string name) where T : Component
+    {
+        GameObject go = Instantiate(original) as GameObject;
+        go.name = name;
+        go.transform.parent = transform;
+        go.SetActive(false);
+        T obj = go.GetComponent<T>();
+        if (obj == null)
+        {
+            obj = go.AddComponent<T>();
+        }
+        return obj;
+    }
+
     /// <summary>
-    /// A copy not in use, or null when all are in use.
+    /// A copy not in use; when all are in use, a new copy of the first, kept in the pool. Null
+    /// only for a name never registered.
     /// </summary>
     public T GetObj<T>(string name) where T : Component
     {
@@ -53,6 +60,9 @@ public class ObjectPool : MonoBehaviour
                     return (T)obj;
                 }
             }
+            T more = Copy<T>(list[0].gameObject, name);
+            list.Add(more);
+            return more;
         }
         return null;
     }

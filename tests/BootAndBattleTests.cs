@@ -322,13 +322,15 @@ public class BootAndBattleTests : GameTest
             // 100 gems (as a purchase credits them), 29 of them paid.
             ZallaDexLogin.GameServer.statsQuery(new ZallaDexLogin.StatsQuery(ZallaDexLogin.StatsAction.earn, "gem", 100), delegate { });
             PXSave.earnCurrency(InGameCurrency.gem, 100);
-            Run("click m_PetDeathPanel/m_Btn", "wait 1");
+            // Revived pets bring no reminder of their return (RebornPet's later cancel would hide one).
+            Run("click m_PetDeathPanel/m_Btn");
+            Assert.DoesNotContain(notes, n => n.Seconds == 900);
+            Run("wait 1");
             Assert.Equal(71, (int)PXSave.instance.gem);
             Assert.Equal(71, ZallaDexLogin.GameServer.playerStats["gem"].AsInt);
             Assert.Equal(1, PetForm.instance.GetPetState(0));
             Assert.Equal("Lv +1", Label("m_Item[0]/m_BtnText"));
             Assert.True(Game.m_Pet[0].gameObject.activeSelf);
-            Assert.DoesNotContain(notes, n => n.Seconds == 900);
         }
         else
         {

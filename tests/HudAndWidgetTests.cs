@@ -204,6 +204,7 @@ public class HudAndWidgetTests : GameTest
         Assert.Equal("Add the host as a friend?", Label("ConfirmationWindow/m_Text"));
         Run("click ConfirmationWindow/Yes");
         Assert.Equal(100000002, GameServer.FriendList.Single().id);
+        Assert.Null(Host.Find("Loading/m_Label"));
         Host.Click(rooms[2]);
         Assert.Equal("Lin", Joined());
         Run("click MjRoomList/closeBtn", "click profileBtn");

@@ -170,13 +170,17 @@ public class PanelTests : GameTest
     public void ArtifactsAreBoughtWithCrystalsRevealedAndReturnedForGems()
     {
         NewPlayer();
-        Run("click m_AFUIMenuBut", "click m_AFBuyItem");
+        Run("click m_AFUIMenuBut");
+        Assert.Equal("1", Label(AF + "m_AFBuyItem/m_SpendTxt"));
+        Run("click m_AFBuyItem");
         Assert.Equal("Not enough crystals", Label("TextEffect/m_Label"));
         PXSave.earnCurrency(InGameCurrency.TransCrystal, 10);
         Run("click m_AFBuyItem", "wait 0.5");
         Assert.Equal("[DFC400FF]New artifact![-]", Label("m_AFShow/m_AFName"));
         Assert.Equal("3", Label(AF + "m_AFBuyItem/m_SpendTxt"));
+        Assert.True(Shown("m_AFShow/m_Gfx"));
         Run("wait 4");
+        Assert.False(Shown("m_AFShow/m_Gfx"));
         Assert.Equal("[58C0FFFF]Hourglass[-]", Label("m_AFShow/m_AFName"));
         Run("click m_AFShow/m_BG");
         Assert.False(Shown("m_AFShow"));
@@ -196,6 +200,23 @@ public class PanelTests : GameTest
         Assert.Equal("1", Label(AF + "m_AFBuyItem/m_SpendTxt"));
         Assert.Equal("10", Label("PXHUD/m_AFValue[0]"));
         Assert.Equal("4", Label("PXHUD/m_GemValue[0]"));
+    }
+
+    [Fact]
+    public void AReturnedArtifactsPointsAreClearedAndTheLaterRowsKeepTheirs()
+    {
+        NewPlayer();
+        PXSave.earnCurrency(InGameCurrency.TransCrystal, 10);
+        PXSave.earnCurrency(InGameCurrency.gem, 100);
+        Run("click m_AFUIMenuBut", "click m_AFBuyItem", "wait 5", "click m_AFShow/m_BG", "click m_AFBuyItem", "wait 5", "click m_AFShow/m_BG");
+        // Points as the level-up panel spends them, on both rows.
+        EquipmentFrom.instance.m_AFPoints[0] = 2;
+        EquipmentFrom.instance.m_AFPoints[1] = 1;
+        string second = ArtifactForm.instance.GetAFHave(1, 0);
+        Run("click m_AFItem[0]", "click AFInfo/m_Btn", "wait 0.3");
+        Assert.Equal(second, ArtifactForm.instance.GetAFHave(0, 0));
+        Assert.Equal(1, EquipmentFrom.instance.m_AFPoints[0]);
+        Assert.Equal(0, EquipmentFrom.instance.m_AFPoints[1]);
     }
 
     [Fact]
@@ -258,8 +279,9 @@ public class PanelTests : GameTest
         PXSave.earnCurrency(InGameCurrency.gem, 1400);
         Run("click m_EmUIMenuBut");
         // Five boxes of ten bring the gear level past 50: one point of each kind.
+        Run("click m_EmListBtn", "wait 0.5", "click m_EmShopBtn", "wait 0.5");
         for (int i = 0; i < 5; i++)
-            Run("click m_BuyTenBtn", "wait 7", "click m_EmShopUI/m_CloseBtn", "click m_EmListBtn", "wait 0.5", "click m_EmShopBtn", "wait 0.5");
+            Run("click m_BuyTenBtn", "wait 12");
         Run("click m_EmShopUI/m_CloseBtn");
         Assert.Equal("Points left:1", Label(EM + "m_EMFreeUpValue"));
         Assert.Equal("Next level : 100", Label(EM + "m_nextLevel"));

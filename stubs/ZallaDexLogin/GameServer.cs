@@ -9,6 +9,7 @@
 // "network error" (Internetconnection, which has no error to give, then does not call on).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using SimpleJSON;
@@ -43,8 +44,10 @@ namespace ZallaDexLogin
         static string s_Game;
         static string s_Version;
         // The start's wall clock in whole seconds, as the game keeps times (DateTime.ToString), so
-        // a time the game stores and reads back keeps its distance to the engine's clock.
-        static readonly DateTime s_Start = DateTime.Today.AddSeconds(Math.Floor(DateTime.Now.TimeOfDay.TotalSeconds) - Time.realtimeSinceStartup);
+        // a time the game stores and reads back keeps its distance to the engine's clock. Game
+        // time runs faster than the wall clock, so LoadState moves it on past the last time the
+        // state kept ("clock"): the server's time never goes back across starts.
+        static DateTime s_Start = DateTime.Today.AddSeconds(Math.Floor(DateTime.Now.TimeOfDay.TotalSeconds) - Time.realtimeSinceStartup);
 
         static GameServer()
         {
@@ -216,6 +219,9 @@ namespace ZallaDexLogin
         {
             s_State = File.Exists(StatePath) ? (JSONClass)JSONNode.Parse(File.ReadAllText(StatePath)) : new JSONClass();
             if (!(s_State["accounts"] is JSONClass)) s_State["accounts"] = new JSONClass();
+            DateTime clock;
+            if (DateTime.TryParseExact(s_State["clock"].Value, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out clock) && clock > ServerTime)
+                s_Start = s_Start.AddSeconds(Math.Ceiling((clock - ServerTime).TotalSeconds));
         }
 
         static JSONClass Copy(JSONNode json)
@@ -247,6 +253,7 @@ namespace ZallaDexLogin
         static void Commit()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
+            s_State["clock"] = Stamp;
             File.WriteAllText(StatePath, s_State.ToString());
 
             JSONClass a = s_Account;

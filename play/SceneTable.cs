@@ -111,6 +111,7 @@ namespace Play
             Field("LevelSceneBG.m_BGList", size: 10, prefab: true, set: "m_MapNumber=#");   // Map0 ... Map9
             Field("LevelSceneBG.m_BossBG", size: 3, prefab: true);
             Field("LevelSceneBG.m_NowBGT", none: true);
+            Field("LevelSceneBG.m_LevelMassageFrom", set: "alpha=0");   // clear until a message fades it in
             Field("LevelSceneBG.m_Effect", off: true);
             Field("LevelSceneBG.m_Dust", off: true);
             Field("LevelSceneBG.m_Warning", off: true, add: "UISprite");

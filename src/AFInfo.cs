@@ -41,11 +41,6 @@ public class AFInfo : MonoBehaviour {
 		// after the loop, the loop would copy one slot past the end.
 		ArtifactForm.instance.m_AFHaveCount --;
 
-		// This clears the returned artifact's own bonus field and then recomputes every m_DPS
-		// entry and the m_AFDPS total. Numbers 14 and 29 feed the DPS multiplier, so returning
-		// either of them also changes every other artifact's DPS.
-		SetAbility(m_AFNumber);
-
 		EquipmentFrom.instance.m_AFPoints[m_AFItemNumber] = 0;
 
 		// This closes the gap left by the returned item by moving each later row one place toward
@@ -60,6 +55,11 @@ public class AFInfo : MonoBehaviour {
 			EquipmentFrom.instance.m_AFPoints[i] = EquipmentFrom.instance.m_AFPoints[i+1];
 			EquipmentFrom.instance.m_AFPoints[i+1] = 0;
 		}
+
+		// This clears the returned artifact's own bonus field and then recomputes every m_DPS
+		// entry and the m_AFDPS total. Numbers 14 and 29 feed the DPS multiplier, so returning
+		// either of them also changes every other artifact's DPS.
+		SetAbility(m_AFNumber);
 
 		// All 30 list slots are closed first. Otherwise the slot that held the old last entry
 		// would stay visible after the list shrinks by one.
@@ -158,11 +158,10 @@ public class AFInfo : MonoBehaviour {
 		// 5^log10(x) equals x^log10(5), which is about x^0.699, so the cost grows more slowly than
 		// the refund. For example, m_af = 100 gives 35 + 25 = 60 gems. If m_af is 0, log10 is
 		// negative infinity, the power is 0, and the cost is exactly 35.
-		m_gem = 35+Math.Pow(5, Math.Log10(m_af));
+		m_gem = Math.Floor(35+Math.Pow(5, Math.Log10(m_af)));
 
 		m_ReturnAF.text = TextLocalization.Language.text("earn") + " " + ACValue.instance.SetString(m_af);
-		// The label truncates the cost toward zero, while canAfford and pay use the unrounded
-		// double.
+		// The cost is whole gems, so the label shows what canAfford and pay use.
 		m_GemTxt.text = ((int)m_gem) + string.Empty;
 
 		gameObject.SetActive(true);

@@ -130,19 +130,18 @@ public class ArtifactForm : MonoBehaviour
 
     /// <summary>
     /// Starting at the requested number, moves forward and wraps past 29 until an unowned relic is
-    /// found.
+    /// found. With all 30 owned there is none, and the requested number stays.
     /// </summary>
     public static void CheckAF(int i_NextNumber)
     {
         instance.m_NextAFNumber = i_NextNumber;
-        for (int i = 0; i < instance.GetAFHaveCount(); i++)
+        for (int i = 0; i < instance.GetAFHaveCount() && instance.GetAFHaveCount() < 30; i++)
             if (instance.m_NextAFNumber == int.Parse(instance.GetAFHave(i, 0)))
             {
                 instance.m_NextAFNumber++;
                 // Restarts the scan so the new candidate is checked against every owned relic
                 // again.
                 i = -1;
-                // If all 30 are owned this loop never ends.
                 if (instance.m_NextAFNumber == 30)
                     instance.m_NextAFNumber = 0;
             }

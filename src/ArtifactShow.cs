@@ -50,9 +50,8 @@ public class ArtifactShow : MonoBehaviour
 
         SetIcon(m_Number);
 
-        // Steps 0, 0.15 ... 0.9; floating error can skip 1.0, so the final scale may stay just
-        // under full size.
-        for (float i = 0f; i <= 1f; i += 0.15f)
+        // Steps 0, 0.15 ... 0.9, then 1.05, which the Min holds at full size.
+        for (float i = 0f; i < 1.15f; i += 0.15f)
         {
             float _Size = Mathf.Min(i, 1f);
             m_AFIcon.transform.localScale = new Vector3(_Size, _Size, _Size);

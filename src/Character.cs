@@ -18,7 +18,7 @@ public class Character : MonoBehaviour
 	public void OpenCharacter()
 	{
 		gameObject.SetActive(true);
-		gameObject.transform.localPosition = m_FixedPos;
+		gameObject.transform.position = m_FixedPos;
 	}
 
 	public void CloseCharacter()

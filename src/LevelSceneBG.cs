@@ -36,6 +36,7 @@ public class LevelSceneBG : MonoBehaviour {
 	private float m_totalMovement;
 	private bool  m_Active = false;
 	private Coroutine m_LowerRoutine;
+	private Coroutine m_AddRoutine;
 
 	/// <summary>
 	/// 初始化
@@ -100,9 +101,8 @@ public class LevelSceneBG : MonoBehaviour {
 	//結束
 	public void ExitLevel(){
 		m_Active = false;
-		for(int i=0 ; i<this.m_BGList.Length ; i++){
-			Destroy(this.m_BGList[i].gameObject);
-		}
+		// The open map is a copy; the m_BGList templates stay for the next LoadLevel.
+		m_NowBGT.CloseMap();
 	}
 
 	public void SetSpeed(float i_speed, float i_timer){
@@ -110,13 +110,15 @@ public class LevelSceneBG : MonoBehaviour {
 			// Each stop adds another key to the shared curve at i_timer, so repeated stops with
 			// the same or different timers keep altering the curve for every later ease-out.
 			m_LowerCurve.AddKey(i_timer, 0f);
+			// A speed-up still easing in is stopped, or it would end by restoring its full speed.
+			if(m_AddRoutine!=null) StopCoroutine(m_AddRoutine);
 			// The ease-out starts from the modifier as it is right now, so stopping in the middle
 			// of a speed-up scales down from that partial value.
 			m_LowerRoutine = StartCoroutine(LowerSpeed(this.m_speedModifier, i_timer));
 		}else{
 			// A speed-up does not cancel an earlier AddSpeed, so two running at once both write
 			// m_speedModifier until each finishes.
-			StartCoroutine(AddSpeed(i_speed, i_timer));
+			m_AddRoutine = StartCoroutine(AddSpeed(i_speed, i_timer));
 			if(m_LowerRoutine!=null){
 				StopCoroutine(m_LowerRoutine);
 				m_LowerRoutine = null;

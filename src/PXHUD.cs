@@ -46,6 +46,8 @@ public class PXHUD : MBehaviour {
 	void OnDisable()
 	{
 		background.SetActive(false);
+		// Hiding stops a pending UIUpdates; its flag is cleared so later updates still run.
+		m_isReturn = false;
 	}
 
 	void Awake()
@@ -175,8 +177,8 @@ public class PXHUD : MBehaviour {
 	public void ReturnToMenu()
 	{
 		PXSave.instance.level = ZallaDexLogin.GameServer.playerStats["playerLvl"].AsInt;
-		AllUpdateHUD();
 		gameObject.SetActive(true);
+		AllUpdateHUD();
 		
 		GameServer.getMail(new ZallaDexProfileCallback(OnMailRechecked));
 	}

@@ -372,7 +372,9 @@ public class PXSave {
         PlayerPrefs.SetString("data", json.ToString());
 
           PxTapGameControl.instance.savePxData(json, _saveMustBe);
-          cloudDataSave(_saveMustBe);
+          // A broken state (no level or damage) is not uploaded, so the server keeps its last good save.
+          if (PxTapGameControl.instance.m_CharacterLV > 0 && HeroForm.instance.GetDMG() > 0)
+              cloudDataSave(_saveMustBe);
         try {
             PlayerPrefs.SetString("data", json.ToString());
         } catch

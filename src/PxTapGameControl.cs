@@ -221,6 +221,7 @@ public class PxTapGameControl : MonoBehaviour
     public BattleReport m_Battle;
     public int m_LevelPointMax = 10;
     public bool m_isReward = true;
+    private Coroutine m_FlyRewardRoutine;
     public bool m_ChangeCharacter1, m_ChangeCharacter2, m_ChangeCharacter3, m_ChangeCharacter4;
     private float m_saveWaitTime = 30f;
     private int m_NotAdLevel = 10;
@@ -852,6 +853,7 @@ public class PxTapGameControl : MonoBehaviour
 
     void OffUI(GameObject i_go)
     {
+        m_Battle = BattleReport.On;
         m_Clontrol.m_FeaturesPanelUI.SetActive(false);
         m_Clontrol.m_info.transform.localPosition = new Vector3(0, -100, transform.localPosition.z);
     }
@@ -1326,7 +1328,7 @@ public class PxTapGameControl : MonoBehaviour
 
         // Battle reports, rewards, server saves and the DPS reset start only after login finishes.
         m_Battle = BattleReport.On;
-        StartCoroutine(FlyRewardShow());
+        m_FlyRewardRoutine = StartCoroutine(FlyRewardShow());
         StartCoroutine(ServerSave());
         StartCoroutine(DpsUpdate());
     }
@@ -2274,6 +2276,9 @@ public class PxTapGameControl : MonoBehaviour
             if (m_BossTimeCount <= 0)
             {
                 m_isPlayBoss = false;
+                // An exit tapped during the time-over message below has already left the daily
+                // boss; then neither branch runs.
+                bool i_Daily = m_DailyBossScene;
                 m_TouchPanel.SetActive(false);
                 m_Clontrol.m_BossBut.SetActive(false);
                 m_Clontrol.m_BossTimeBar.fillAmount = 1;
@@ -2309,7 +2314,7 @@ public class PxTapGameControl : MonoBehaviour
                     StartCoroutine(ExitDailyBoss(i_zScenes));
                     #endregion
                 }
-                else
+                else if (!i_Daily)
                 {
                     #region 野外時間到前進
                     // The escaped boss is kept so that OnBossButClick can bring it back.
@@ -2485,7 +2490,7 @@ public class PxTapGameControl : MonoBehaviour
                 m_DoubleRewards = false;
                 m_FlyReward[0].Show(1);
             }
-            StartCoroutine(FlyRewardShow());
+            m_FlyRewardRoutine = StartCoroutine(FlyRewardShow());
         }
     }
 
@@ -2513,6 +2518,8 @@ public class PxTapGameControl : MonoBehaviour
         m_Clontrol.m_BossBut.SetActive(false);
         m_KillBoss = false;
         m_isReward = false;
+        // The waiting reward is stopped too; the rebirth's end starts a new one.
+        StopCoroutine(m_FlyRewardRoutine);
         // Rebirth resets level, progress, pets, skills, hero damage and coins, then saves and
         // reports at once.
         PXSave.instance.NowLevel = (int)0;
@@ -2779,7 +2786,7 @@ public class PxTapGameControl : MonoBehaviour
 
         // Flying rewards are paused for the whole rebirth and restarted here.
         m_isReward = true;
-        StartCoroutine(FlyRewardShow());
+        m_FlyRewardRoutine = StartCoroutine(FlyRewardShow());
 
         // Twenty or more rebirths unlock hero 4 once, if the CIce key enables it.
         if (PXSave.instance.ReincarnCount >= 20 && !PXSave.instance.Heros[4])

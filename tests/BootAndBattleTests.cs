@@ -175,10 +175,15 @@ public class BootAndBattleTests : GameTest
         NewPlayer();
         PXSave.instance.NowLevel = 5;
         Run("click PXHUD/menu/ButtonSave");
-        // A save made with no hero damage is damaged; the device keeps the last good copy.
+        // A save with no hero damage keeps the last good copy, on the device and on the server.
         PXSave.instance.NowLevel = 6;
         HeroForm.instance.m_AttackDamage = 0;
         PXSave.save(true);
+        string cloud = null;
+        ZallaDexLogin.GameServer.downloadSave((error, save) => cloud = save);
+        Assert.Equal(5, SimpleJSON.JSONNode.Parse(cloud)["NowLevel"].AsInt);
+        // A cloud save made from that state is damaged; the device copy stands in for it.
+        PXSave.cloudDataSave(true);
 
         PXSave.Reset();
         HeroForm.instance.m_AttackDamage = 0;
@@ -274,6 +279,20 @@ public class BootAndBattleTests : GameTest
     }
 
     [Fact]
+    public void AStopDuringASpeedUpStopsTheMap()
+    {
+        NewPlayer();
+        LevelSceneBG map = LevelSceneBG.instance;
+        map.SetSpeed(40, 0.5f);
+        Run("wait 0.2");
+        map.SetSpeed(0, 0.2f);
+        Run("wait 1");
+        Vector2 offset = map.m_NowBGT.m_MapRenderer.material.mainTextureOffset;
+        Run("wait 1");
+        Assert.Equal(offset, map.m_NowBGT.m_MapRenderer.material.mainTextureOffset);
+    }
+
+    [Fact]
     public void BossTimeOutKeepsTheLevelAndFarmingDoesNotAdvance()
     {
         NewPlayer();
@@ -358,6 +377,14 @@ public class BootAndBattleTests : GameTest
         Run("click m_ExitDailyBut", "wait 4");
         Assert.Equal("0 / 10", Label(Ctl + "m_LevelPointLabel"));
         Assert.DoesNotContain(Game.m_NowBakemono, Game.m_DailyBoss);
+
+        // Time runs out; an exit tapped while "Time over" shows leaves a daily boss, not an
+        // escaped field boss.
+        Run("click m_EnterDailyBut", "wait 4");
+        while (Label(Ctl + "m_BossTimeTxt") != "-0.0") Run("wait 0.1");
+        Run("click m_ExitDailyBut", "wait 6");
+        Assert.Equal("0 / 10", Label(Ctl + "m_LevelPointLabel"));
+        Assert.False(Active(Ctl + "m_BossBut"));
 
         int gem = PXSave.instance.gem;
         Run("click m_EnterDailyBut", "wait 4");

@@ -280,6 +280,7 @@ public class DailyAndSaveTests : GameTest
         NewPlayer();
         Run("click mailPanel/closeBtn");
         Assert.Equal("Lv 100", Label("m_HeroReItem/m_Earn"));
+        Run("wait 60");                                     // a flying reward is on its way
         Rebirth("m_Btn");
         Assert.Equal(0, (double)PXSave.instance.coin);
         Assert.Equal(1, (double)PXSave.instance.TransCrystal);
@@ -288,6 +289,12 @@ public class DailyAndSaveTests : GameTest
         Assert.Equal("[FF0000]Rebirth[-] [AAAAAA]1[-]", Label("LevelSceneBG/m_LevelMassageTxt"));
         Assert.Equal("Lv 1", Label("m_HeroItem/m_Lv"));
         Assert.True(Shown("Touch_Panel"));
+        // The rebirth's end starts the reward's wait anew; the one that was on its way brings none.
+        for (int s = 20; s < 115; s++)
+        {
+            Assert.False(Shown("m_FlyReward[0]"));
+            Run("wait 1");
+        }
         Assert.Equal("DayBattle", RankSprite());
         Run("click m_Clontrol/m_RankBtn");
         Assert.True(Shown("m_IsGotoRankPanel"));

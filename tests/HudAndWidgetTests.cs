@@ -79,6 +79,12 @@ public class HudAndWidgetTests : GameTest
         Assert.InRange(Notifications.Single().Seconds, 21500, 21600);      // 6 h after the account was made
         Run("tap 40", "wait 1");
         Assert.Equal(ACValue.instance.SetString(PXSave.instance.coin), Label("PXHUD/m_CoinValue[0]"));
+        // The HUD hidden for a match while an update waits, then shown again on the way back.
+        PXSave.earnCurrency(InGameCurrency.gem, 7);
+        PXHUD.instance.SetActive(false);
+        PXHUD.instance.ReturnToMenu();
+        Run("wait 1");
+        Assert.Equal("7", Label("PXHUD/m_GemValue[0]"));
         Run("wait 30");                                                     // the battle report
         Assert.Equal(259200, Notifications.Single().Seconds);              // the offline coins are full in 72 h
         Run("click logoutBtn");

@@ -53,6 +53,9 @@ public class PanelTests : GameTest
         Assert.Equal(PxTapGameControl.BattleReport.Off, Game.m_Battle);
         Run("click m_OtUIMenuBut");
         Assert.Equal(PxTapGameControl.BattleReport.On, Game.m_Battle);
+        // Its close button gives the report back as well.
+        Run("click m_OtUIMenuBut", "click m_CloseFeaturesBtn");
+        Assert.Equal(PxTapGameControl.BattleReport.On, Game.m_Battle);
     }
 
     [Fact]

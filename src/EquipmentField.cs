@@ -67,6 +67,8 @@ public class EquipmentField : MonoBehaviour {
     {
         m_EmListUI.SetActive(false);
         m_Array.flip = UIBasicSprite.Flip.Nothing;
+        // A fold cut short by closing the panel stops with it, so the state starts closed too.
+        m_MoveState = UIMove.Close;
         SetValue();
     }
     public void SetValue()
@@ -175,12 +177,13 @@ public class EquipmentField : MonoBehaviour {
             m_EmListUI.SetActive(true);
             for (float _time = 0.0f; _time <= 1f; _time += Time.deltaTime * 9f)
             {
-                // The clamp stops the last step going past full height when a frame's deltaTime
-                // steps over 1.
                 float xyz = Mathf.Min(1f, _time);
                 m_EmListUI.transform.localScale = new Vector3(1f, xyz, 1f);
                 yield return new WaitForFixedUpdate();
             }
+            // The last step at or below 1 stops short of it (0.9 at 30 frames a second), so the
+            // menu is set to full height after the loop.
+            m_EmListUI.transform.localScale = Vector3.one;
             m_Array.flip = UIBasicSprite.Flip.Vertically;
             m_MoveState = UIMove.Open;
         }

@@ -253,9 +253,10 @@ public class PanelTests : GameTest
         Assert.Equal(0, (int)PXSave.instance.gem);
         Run("click m_EmShopUI/m_CloseBtn");
         Assert.Equal("Total gear level : 3", Label(EM + "m_AllEMLevel"));
-        // The fold-out menu opens the stock and folds away.
+        // The fold-out menu opens to full height, opens the stock and folds away.
         Run("click m_EmListBtn", "wait 0.5");
         Assert.True(Shown("m_EmListUI"));
+        Assert.Equal(1f, Host.Find("m_EmListUI").transform.localScale.y);
         Run("click m_EmStockBtn", "wait 0.5");
         Assert.False(Shown("m_EmListUI"));
         Assert.Equal("Damage+1%", Label("m_EmStockUI/m_AllAby"));
@@ -270,6 +271,12 @@ public class PanelTests : GameTest
         Run("click m_EmListBtn", "wait 0.5", "click m_EmStateBtn");
         Assert.Equal("Total gear level : 3", Label("m_EmStateUI/m_AllLv"));
         Assert.Equal("Treasure coins +1%", Label("m_EmStateUI/m_MoneyCoin"));
+
+        // Closed with the panel while open, or while it folds, the menu opens again after.
+        Run("wait 0.5", "click m_EmListBtn", "wait 0.5", "click m_CloseFeaturesBtn", "click m_EmUIMenuBut", "click m_EmListBtn", "wait 0.5");
+        Assert.True(Shown("m_EmListUI"));
+        Run("click m_CloseFeaturesBtn", "click m_EmUIMenuBut", "click m_EmListBtn", "click m_CloseFeaturesBtn", "click m_EmUIMenuBut", "click m_EmListBtn", "wait 0.5");
+        Assert.True(Shown("m_EmListUI"));
     }
 
     [Fact]

@@ -192,7 +192,7 @@ namespace Play
             Put("SysSettingBar", under: "PXHUD/menu");
             Field("SysSettingBar.m_SystemSettingPanel", off: true);
             Put("ButtonSave", under: "PXHUD/menu");
-            Put("URLOpenButton", under: "PXHUD/menu", add: "UISprite", set: "AndroidURL=http://www.gamestudio.example/Qrcode/p3biTap.php");
+            Put("URLOpenButton", under: "PXHUD/menu", add: "UISprite", set: "AndroidURL=http://www.gamestudio.example/Qrcode/p3biTap.php IosURL=http://www.gamestudio.example/Qrcode/p3biTapIos.php");
             Put("ButtonSW", under: "PXHUD/menu", set: "OnPix=200,90 OffPix=180,80");
             Put("SpriteNumber", under: "PXHUD");
             Field("SpriteNumber.m_Number", size: 8);

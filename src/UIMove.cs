@@ -37,9 +37,9 @@ public class UIMove : MonoBehaviour
 	{
 
 
-		// Ends once fadeInTimer is clamped to exactly 1; flyInTimer is computed but never moves
+		// Ends once either timer is clamped to exactly 1; flyInTimer is computed but never moves
 		// the widget.
-		while (fadeInTimer != 1 && flyInSpeed != 1) {
+		while (fadeInTimer != 1 && flyInTimer != 1) {
 			fadeInTimer += Time.deltaTime * fadeInSpeed;
 			flyInTimer += Time.deltaTime * flyInSpeed;
             fadeInTimer=Mathf.Clamp (fadeInTimer, 0f, 1f);
@@ -51,14 +51,13 @@ public class UIMove : MonoBehaviour
         yield return new WaitForSeconds(DelayTime);
 
         myWidget.alpha = 1;
-		while (fadeInTimer != 0 && flyInSpeed != 0) {
+		// Runs until both timers are back at 0, so a flyInSpeed of 0 (flyInTimer at 0) still fades.
+		while (fadeInTimer != 0 || flyInTimer != 0) {
 			fadeInTimer -= Time.deltaTime * fadeInSpeed;
 			fadeInTimer=Mathf.Clamp (fadeInTimer, 0f, 1f);
 			flyInTimer -= Time.deltaTime * flyInSpeed;
 			flyInTimer = Mathf.Clamp (flyInTimer, 0f, 1f);
-			// Lerps from the current alpha, so the fade speeds up rather than following the timer
-			// linearly.
-			myWidget.alpha = Mathf.Lerp (myWidget.alpha, 0f, fadeInTimer);
+			myWidget.alpha = Mathf.Lerp (0f, 1f, fadeInTimer);
 			yield return new WaitForSeconds (Time.deltaTime);
 		}
 	}

@@ -13,8 +13,8 @@ public class URLOpenButton : MonoBehaviour {
     }
 
     /// <summary>
-    /// Greys the sprite while held; on release it plays the click sound and opens AndroidURL on
-    /// every platform.
+    /// Greys the sprite while held; on release it plays the click sound and opens IosURL on an
+    /// iPhone, AndroidURL elsewhere.
     /// </summary>
     void OnPress(bool pressed)
     {
@@ -26,7 +26,7 @@ public class URLOpenButton : MonoBehaviour {
         {
             mySprite.color = Color.white;
             DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("Click");
-            Application.OpenURL(this.AndroidURL);
+            Application.OpenURL(Application.platform == RuntimePlatform.IPhonePlayer ? this.IosURL : this.AndroidURL);
         }
     }
 }

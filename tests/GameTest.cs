@@ -18,6 +18,7 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("GAME_SERVER_OFFLINE", null);
         Environment.SetEnvironmentVariable("GAME_STUDIO_HOST", null);
         Environment.SetEnvironmentVariable("GAME_LANGUAGE", "en");
+        Environment.SetEnvironmentVariable("GAME_PLATFORM", null);
         UnityEngine.Debug.Quiet = true;
     }
 

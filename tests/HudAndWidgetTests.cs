@@ -257,6 +257,9 @@ public class HudAndWidgetTests : GameTest
         // The link button opens its address on release and is white again.
         Assert.Contains("[OpenURL] http://www.gamestudio.example/Qrcode/p3biTap.php", Printed("click URLOpenButton"));
         Assert.Equal(Color.white, Host.Find("URLOpenButton").GetComponent<UISprite>().color);
+        // On an iPhone it opens the iPhone address.
+        Environment.SetEnvironmentVariable("GAME_PLATFORM", "ios");
+        Assert.Contains("[OpenURL] http://www.gamestudio.example/Qrcode/p3biTapIos.php", Printed("click URLOpenButton"));
 
         // The tab toggle raises and enlarges its own button and lowers the other.
         Run("click ButtonSW");
@@ -294,6 +297,11 @@ public class HudAndWidgetTests : GameTest
         Assert.InRange(gems.alpha, 0.3f, 0.7f);
         Run("wait 1");
         Assert.Equal(1f, gems.alpha);
+        Run("wait 5");
+        Assert.True(gems.alpha < 0.01f);
+        // Left at the default fly speed of 0, it fades out all the same.
+        gems.GetComponent<UIMove>().flyInSpeed = 0;
+        gems.GetComponent<UIMove>().Show();
         Run("wait 5");
         Assert.True(gems.alpha < 0.01f);
 

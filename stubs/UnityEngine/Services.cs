@@ -144,6 +144,8 @@ namespace UnityEngine
 
     public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English, Japanese, Unknown }
 
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
+
     public static class Application
     {
         public static int targetFrameRate;
@@ -165,6 +167,12 @@ namespace UnityEngine
                 if (l.StartsWith("zh")) return SystemLanguage.Chinese;
                 return SystemLanguage.English;
             }
+        }
+
+        /// <summary>From the environment: GAME_PLATFORM ios is an iPhone, else Android.</summary>
+        public static RuntimePlatform platform
+        {
+            get { return Environment.GetEnvironmentVariable("GAME_PLATFORM") == "ios" ? RuntimePlatform.IPhonePlayer : RuntimePlatform.Android; }
         }
 
         public static void OpenURL(string url) { Console.WriteLine("[OpenURL] " + url); }

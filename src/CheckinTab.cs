@@ -75,8 +75,9 @@ public class CheckinTab : MonoBehaviour {
 		if(day>28){
 			day=28;
 		}
-		for(int index=0 ; index<day-1;index++){
-			buttons[index].tick.enabled=true;
+		// The other days' ticks are cleared, as the row may have started again.
+		for(int index=0 ; index<buttons.Length;index++){
+			buttons[index].tick.enabled=index<day-1;
 		}
 		// If today is already claimed, today's slot is ticked too.
 		if(!ZallaDexLogin.GameServer.playerInfo.canCheckin){
@@ -211,6 +212,7 @@ public class CheckinTab : MonoBehaviour {
                         PxTapGameControl.instance.m_ItemCashItem06 += reward.amount;
                         break;
                     default:
+                        Loading.Hide();
                         break;
                 }
                 string rewardPath = TextLocalization.Language.text("earn") + " [0080DD]" + TextLocalization.Language.text(rewardItem.ToString()) + "[-]";
@@ -219,6 +221,11 @@ public class CheckinTab : MonoBehaviour {
             // After saving, OnEnable redraws the ticks and labels from the current server state.
             PXSave.save(true);
             OnEnable();
+        }
+        else
+        {
+            Loading.Hide();
+            TextEffect.Notice(TextLocalization.Language.text("confirmResumeGame"));
         }
     }
 

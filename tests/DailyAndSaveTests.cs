@@ -51,6 +51,17 @@ public class DailyAndSaveTests : GameTest
         return Host.Find("checkinPanel/buttons[" + day + "]/tick").GetComponent<UISprite>().enabled;
     }
 
+    const string NoServer = "Connection problem. Please restart the game.";
+
+    /// <summary>Runs the commands while the server is unreachable; they leave the screen free.</summary>
+    void Offline(params string[] commands)
+    {
+        Environment.SetEnvironmentVariable("GAME_SERVER_OFFLINE", "1");
+        Run(commands);
+        Environment.SetEnvironmentVariable("GAME_SERVER_OFFLINE", null);
+        Assert.False(Shown("Loading/m_Label"));
+    }
+
     /// <summary>A value of the local copy of the save.</summary>
     static string Saved(string key)
     {
@@ -85,6 +96,16 @@ public class DailyAndSaveTests : GameTest
         Assert.Equal(2, Server.playerInfo.checkinRow);
         Assert.True(Ticked(1));
         Assert.False(Ticked(2));
+
+        // A day on (a mail read brings the server's new day), the calendar opened while the server
+        // is unreachable says so and frees the screen; today's day claims once it is back.
+        Time.Sleep(24 * 3600);
+        Run("click checkinPanel/closeBtn", "click buttonTemplate", "click mailPanel/closeBtn");
+        Offline("click checkinBtn");
+        Assert.Equal(NoServer, Label("TextEffect/m_Label"));
+        Run("click checkinPanel/buttons[2]");
+        Assert.Equal(3, Server.playerInfo.checkinRow);
+        Assert.True(Ticked(2));
     }
 
     [Fact]

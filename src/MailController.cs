@@ -10,10 +10,11 @@ public class MailController : MonoBehaviour {
     float buttonHeight = 96f;
 
     public void OnEnable() {
-        // With no mail only the template is hidden, and the method returns before any other rows
-        // are touched.
+        // With no mail the template and the other rows are hidden, kept for the next list, and the
+        // method returns.
         if (GameServer.Mail.Length == 0) {
             buttonTemplate.SetActive(false);
+            buttons.SetActive(false);
             return;
         }
 

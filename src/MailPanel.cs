@@ -131,7 +131,7 @@ public class MailPanel : MonoBehaviour {
     public void collectReward() {
 
         // Blocks repeat taps while a request is pending; the flag stays set until setup opens a
-        // mail again.
+        // mail again, or the server answers an error.
         if (collecting == true) {
             return;
         }
@@ -148,6 +148,10 @@ public class MailPanel : MonoBehaviour {
             collectButton.collider.enabled = false;
             if (reward.type == RewardType.currency) {
                 reward.collect();
+                Loading.Hide();
+            }
+            // Nothing is granted here for a pet, so nothing waits on it.
+            if (reward.type == RewardType.pet) {
                 Loading.Hide();
             }
             if (reward.type == RewardType.item) {
@@ -201,6 +205,7 @@ public class MailPanel : MonoBehaviour {
 
                     // Other item ids grant nothing here but still get the notice below.
                     default:
+                        Loading.Hide();
                         break;
                 }
                 TextEffect.Notice(TextLocalization.Language.text("earn") + " [0080DD]" + TextLocalization.Language.text(reward.rewardString) + "[-]");
@@ -212,6 +217,11 @@ public class MailPanel : MonoBehaviour {
             PxTapGameControl.instance.UIUpdateNOW();
             // Saves only after the local counters and UI are updated.
             PXSave.save(true);//存檔
+        }
+        else {
+            Loading.Hide();
+            collecting = false;
+            TextEffect.Notice(TextLocalization.Language.text("confirmResumeGame"));
         }
     }//RewardCollected
 

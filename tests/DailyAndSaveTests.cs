@@ -131,6 +131,9 @@ public class DailyAndSaveTests : GameTest
         Assert.True(Server.Mail[0].isRead);
         Assert.Equal("Attachment:\nGems 100", Label("attachmentLabel"));
         Assert.False(Shown("mailPanel/delButton"));
+        // A collect the server cannot take says so, frees the screen and can be tried again.
+        Offline("click collectButton");
+        Assert.Equal(NoServer, Label("TextEffect/m_Label"));
         Run("click collectButton");
         Assert.Equal(100, (int)PXSave.instance.gem);
         Assert.Equal("Collected", Label("collectLabel"));
@@ -147,6 +150,26 @@ public class DailyAndSaveTests : GameTest
         Assert.Equal("Delete this mail?", Label("ConfirmationWindow/m_Text"));
         Run("click ConfirmationWindow/Yes");
         Assert.Single(Server.Mail);
+        Assert.False(Shown("buttonTemplate(Clone)"));
+    }
+
+    [Fact]
+    public void APetMailFreesTheScreenAndMailsGoneFromTheServerLeaveNoRows()
+    {
+        NewPlayer();
+        ServerAccount(a => a["Mail"].AsArray.Add(Json("{'mid':2,'sender':'GM','subject':'Pet','message':'A friend',"
+            + "'date':'2026-12-01 10:00:00','reward':{'rewardType':2,'item':'7','amount':1}}")));
+        Return();
+        Run("click buttonTemplate(Clone)", "click collectButton");
+        Assert.Equal("Collected", Label("collectLabel"));
+        Assert.False(Shown("Loading/m_Label"));
+
+        // Both mails are deleted on the server (as from another device); the list opened again
+        // shows no row.
+        Server.updateMail(1, ZallaDexLogin.MailAction.Delete, (e, m) => { });
+        Server.updateMail(2, ZallaDexLogin.MailAction.Delete, (e, m) => { });
+        Run("click mailPanel/closeBtn", "click NewMail");
+        Assert.False(Shown("buttonTemplate"));
         Assert.False(Shown("buttonTemplate(Clone)"));
     }
 

@@ -12,7 +12,7 @@ public class VIPButt : MonoBehaviour {
     public GameObject Btn;
     public UILabel ButtonTxt;
     /// <summary>
-    /// Ebe is never set in this class, so OnEnable does not refresh unless something else sets it.
+    /// Set once Start has run, so every later enable refreshes the button.
     /// </summary>
     bool Ebe = false;
 
@@ -41,6 +41,7 @@ public class VIPButt : MonoBehaviour {
             ButtonTxt.color = Color.gray;
             Btn.GetComponent<BoxCollider>().enabled = false;
         }
+        Ebe = true;
     }
 
     /// <summary>
@@ -94,15 +95,14 @@ public class VIPButt : MonoBehaviour {
     }
 
     /// <summary>
-    /// The server's vip counter is reduced before the error check, so it also drops on a failed
-    /// collect.
+    /// The server's vip counter is reduced only when the collect succeeds.
     /// </summary>
     void OnCollect(string error, string message)
     {
         Loading.Hide();
-        ZallaDexLogin.GameServer.Achieve["vip"].AsDouble -= 1;
         if (error == null)
         {
+            ZallaDexLogin.GameServer.Achieve["vip"].AsDouble -= 1;
             NewAtvice.VIPTrophy[0].collected = true;
             ZallaDexLogin.Reward r = NewAtvice.VIPTrophy[0].reward;
             DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("Get");

@@ -201,10 +201,17 @@ public class DailyAndSaveTests : GameTest
         Assert.Equal(1, (int)PXSave.instance.isVIP);
         Run("click mailPanel/closeBtn", "click m_DailyBtn");
         Assert.True(Host.Find("VIPButt/Btn").GetComponent<BoxCollider>().enabled);
+        // A gift the server cannot give leaves the VIP count as it was.
+        Offline("click VIPButt/Btn");
+        Assert.Equal(1, Server.Achieve["vip"].AsInt);
         Run("click VIPButt/Btn");
         Assert.Equal(10, (int)PXSave.instance.gem);
         Assert.Equal("Collected", Label("VIPButt/Progress"));
         Assert.False(Host.Find("VIPButt/Btn").GetComponent<BoxCollider>().enabled);
+        // The next day (a mail read brings it) the gift is there again when the panel opens.
+        Time.Sleep(24 * 3600);
+        Run("click m_DailyPanel/closeBtn", "click NewMail", "click buttonTemplate", "click mailPanel/closeBtn", "click m_DailyBtn");
+        Assert.True(Host.Find("VIPButt/Btn").GetComponent<BoxCollider>().enabled);
         Run("click m_VideoBtnTxt");
         Assert.Equal("Videos off", Label("m_VideoBtnTxt/m_txt"));
     }

@@ -38,8 +38,6 @@ public class DailyBossTask : MonoBehaviour
     public void Collect()
     {
         Loading.WaitShow();
-        // The wait indicator shown here is hidden only in the success paths below; an error reply
-        // leaves it showing.
         GameServer.trophyQuery(Trophy[(int)PXSave.instance.DailyBoss - 1].TrophyName, OnCollect);
     }
     void OnCollect(string error, string message)
@@ -122,13 +120,19 @@ public class DailyBossTask : MonoBehaviour
                         PxTapGameControl.instance.m_ItemCashItem06 += reward.amount;
                         PXSave.save();
                         break;
-                    // An unknown item id leaves the wait indicator showing and nothing is saved,
-                    // but the notice below still appears.
+                    // An unknown item id is granted nothing here and nothing is saved, but the
+                    // notice below still appears.
                     default:
+                        Loading.Hide();
                         break;
                 }
                 TextEffect.Notice(TextLocalization.Language.text("earn") + " [0080DD]" + TextLocalization.Language.text(reward.item) + "[-]");
             }
+        }
+        else
+        {
+            Loading.Hide();
+            TextEffect.Notice(TextLocalization.Language.text("confirmResumeGame"));
         }
     }
 

@@ -370,4 +370,18 @@ public class BootAndBattleTests : GameTest
         Assert.Equal("1", Label(Ctl + "m_LevelLabel"));
         Assert.False(Active(Ctl + "m_DailyBossBtn"));
     }
+
+    [Fact]
+    public void ADailyBossTrophyTheServerCannotPaySaysSoAndFreesTheScreen()
+    {
+        NewPlayer();
+        Run("click m_EnterDailyBut", "wait 4");
+        HeroForm.instance.m_AttackDamage = 1e7;
+        TapUntil(() => (double)PXSave.instance.DailyBoss == 1);
+        Environment.SetEnvironmentVariable("GAME_SERVER_OFFLINE", "1");
+        Run("wait 2.5");
+        Assert.False(DailyBossTask.Trophy[0].collected);
+        Assert.False(Active("Loading/m_Label"));
+        Assert.Equal("Connection problem. Please restart the game.", Label("TextEffect/m_Label"));
+    }
 }

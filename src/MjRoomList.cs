@@ -67,7 +67,8 @@ public class MjRoomList : MBehaviour {
 			roomList[i].SetActive(false);
 		}
 
-		roomList = newList;
+		// A shorter reply reuses only the first items, so the list keeps the hidden rest for reuse.
+		if(newList.Length > roomList.Length) roomList = newList;
 
 		//reset panel position
 		if((Object)transform != null)

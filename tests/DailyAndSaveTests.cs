@@ -51,6 +51,17 @@ public class DailyAndSaveTests : GameTest
         return Host.Find("checkinPanel/buttons[" + day + "]/tick").GetComponent<UISprite>().enabled;
     }
 
+    const string NoServer = "Connection problem. Please restart the game.";
+
+    /// <summary>Runs the commands while the server is unreachable; they leave the screen free.</summary>
+    void Offline(params string[] commands)
+    {
+        Environment.SetEnvironmentVariable("GAME_SERVER_OFFLINE", "1");
+        Run(commands);
+        Environment.SetEnvironmentVariable("GAME_SERVER_OFFLINE", null);
+        Assert.False(Shown("Loading/m_Label"));
+    }
+
     /// <summary>A value of the local copy of the save.</summary>
     static string Saved(string key)
     {
@@ -85,6 +96,16 @@ public class DailyAndSaveTests : GameTest
         Assert.Equal(2, Server.playerInfo.checkinRow);
         Assert.True(Ticked(1));
         Assert.False(Ticked(2));
+
+        // A day on (a mail read brings the server's new day), the calendar opened while the server
+        // is unreachable says so and frees the screen; today's day claims once it is back.
+        Time.Sleep(24 * 3600);
+        Run("click checkinPanel/closeBtn", "click buttonTemplate", "click mailPanel/closeBtn");
+        Offline("click checkinBtn");
+        Assert.Equal(NoServer, Label("TextEffect/m_Label"));
+        Run("click checkinPanel/buttons[2]");
+        Assert.Equal(3, Server.playerInfo.checkinRow);
+        Assert.True(Ticked(2));
     }
 
     [Fact]
@@ -110,6 +131,9 @@ public class DailyAndSaveTests : GameTest
         Assert.True(Server.Mail[0].isRead);
         Assert.Equal("Attachment:\nGems 100", Label("attachmentLabel"));
         Assert.False(Shown("mailPanel/delButton"));
+        // A collect the server cannot take says so, frees the screen and can be tried again.
+        Offline("click collectButton");
+        Assert.Equal(NoServer, Label("TextEffect/m_Label"));
         Run("click collectButton");
         Assert.Equal(100, (int)PXSave.instance.gem);
         Assert.Equal("Collected", Label("collectLabel"));
@@ -126,6 +150,26 @@ public class DailyAndSaveTests : GameTest
         Assert.Equal("Delete this mail?", Label("ConfirmationWindow/m_Text"));
         Run("click ConfirmationWindow/Yes");
         Assert.Single(Server.Mail);
+        Assert.False(Shown("buttonTemplate(Clone)"));
+    }
+
+    [Fact]
+    public void APetMailFreesTheScreenAndMailsGoneFromTheServerLeaveNoRows()
+    {
+        NewPlayer();
+        ServerAccount(a => a["Mail"].AsArray.Add(Json("{'mid':2,'sender':'GM','subject':'Pet','message':'A friend',"
+            + "'date':'2026-12-01 10:00:00','reward':{'rewardType':2,'item':'7','amount':1}}")));
+        Return();
+        Run("click buttonTemplate(Clone)", "click collectButton");
+        Assert.Equal("Collected", Label("collectLabel"));
+        Assert.False(Shown("Loading/m_Label"));
+
+        // Both mails are deleted on the server (as from another device); the list opened again
+        // shows no row.
+        Server.updateMail(1, ZallaDexLogin.MailAction.Delete, (e, m) => { });
+        Server.updateMail(2, ZallaDexLogin.MailAction.Delete, (e, m) => { });
+        Run("click mailPanel/closeBtn", "click NewMail");
+        Assert.False(Shown("buttonTemplate"));
         Assert.False(Shown("buttonTemplate(Clone)"));
     }
 
@@ -157,10 +201,17 @@ public class DailyAndSaveTests : GameTest
         Assert.Equal(1, (int)PXSave.instance.isVIP);
         Run("click mailPanel/closeBtn", "click m_DailyBtn");
         Assert.True(Host.Find("VIPButt/Btn").GetComponent<BoxCollider>().enabled);
+        // A gift the server cannot give leaves the VIP count as it was.
+        Offline("click VIPButt/Btn");
+        Assert.Equal(1, Server.Achieve["vip"].AsInt);
         Run("click VIPButt/Btn");
         Assert.Equal(10, (int)PXSave.instance.gem);
         Assert.Equal("Collected", Label("VIPButt/Progress"));
         Assert.False(Host.Find("VIPButt/Btn").GetComponent<BoxCollider>().enabled);
+        // The next day (a mail read brings it) the gift is there again when the panel opens.
+        Time.Sleep(24 * 3600);
+        Run("click m_DailyPanel/closeBtn", "click NewMail", "click buttonTemplate", "click mailPanel/closeBtn", "click m_DailyBtn");
+        Assert.True(Host.Find("VIPButt/Btn").GetComponent<BoxCollider>().enabled);
         Run("click m_VideoBtnTxt");
         Assert.Equal("Videos off", Label("m_VideoBtnTxt/m_txt"));
     }

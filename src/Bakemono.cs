@@ -28,6 +28,7 @@ public class Bakemono : Actor
     private bool m_isDamage;
     private float m_whiteCount;
     private bool m_Flash;
+    private Coroutine m_FlashRoutine;
 
     private bool m_isRepel = true;
     private float m_RepelValue = 1;
@@ -186,8 +187,9 @@ public class Bakemono : Actor
         if (i_isCriticalStrike && m_whiteCount < 0.51f)
         {
             m_whiteCount = 1;
-            // Clearing this makes any Flash coroutine already running stop on its next step.
+            // A Flash coroutine already running is stopped, so one fade runs at a time.
             m_Flash = false;
+            if (m_FlashRoutine != null) StopCoroutine(m_FlashRoutine);
             for (int r = 0; r < m_Renderer.Length; r++)
             {
                 for (int i = 0; i < m_Renderer[r].sharedMaterials.Length; i++)
@@ -196,7 +198,7 @@ public class Bakemono : Actor
                 }
             }
 
-            StartCoroutine(Flash());
+            m_FlashRoutine = StartCoroutine(Flash());
         }
 
         if (m_isBoss)

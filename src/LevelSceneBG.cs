@@ -37,6 +37,7 @@ public class LevelSceneBG : MonoBehaviour {
 	private bool  m_Active = false;
 	private Coroutine m_LowerRoutine;
 	private Coroutine m_AddRoutine;
+	private int m_LowerKey = -1;
 
 	/// <summary>
 	/// 初始化
@@ -107,9 +108,10 @@ public class LevelSceneBG : MonoBehaviour {
 
 	public void SetSpeed(float i_speed, float i_timer){
 		if(i_speed==0){
-			// Each stop adds another key to the shared curve at i_timer, so repeated stops with
-			// the same or different timers keep altering the curve for every later ease-out.
-			m_LowerCurve.AddKey(i_timer, 0f);
+			// The key the last stop added is taken out first, so only this stop's key at i_timer
+			// ends the shared curve.
+			if(m_LowerKey>=0) m_LowerCurve.RemoveKey(m_LowerKey);
+			m_LowerKey = m_LowerCurve.AddKey(i_timer, 0f);
 			// A speed-up still easing in is stopped, or it would end by restoring its full speed.
 			if(m_AddRoutine!=null) StopCoroutine(m_AddRoutine);
 			// The ease-out starts from the modifier as it is right now, so stopping in the middle

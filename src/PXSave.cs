@@ -662,7 +662,7 @@ public class PXSave {
                     try {
                         temp = GameSecurity.StringCipher.Decrypt(message);
                         json = (JSONClass)JSONNode.Parse(temp);
-                        PlayerPrefs.SetString("data", message);
+                        PlayerPrefs.SetString("data", temp);
                     } catch {
                         if (LoadCount >= LoadCountMax) {
                             TextEffect.Notice(TextLocalization.Language.text("reportFail"));

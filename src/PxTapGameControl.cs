@@ -980,6 +980,7 @@ public class PxTapGameControl : MonoBehaviour
         {
             m_ChangeCharacter1 = true;
         }
+        TestCharater = 0;
         if (TextLocalization.Language.text("CLight") != "CLight")
         {
             int.TryParse(TextLocalization.Language.text("CLight"), out TestCharater);
@@ -992,6 +993,7 @@ public class PxTapGameControl : MonoBehaviour
         {
             m_ChangeCharacter2 = true;
         }
+        TestCharater = 0;
         if (TextLocalization.Language.text("CWind") != "CWind")
         {
             int.TryParse(TextLocalization.Language.text("CWind"), out TestCharater);
@@ -1004,6 +1006,7 @@ public class PxTapGameControl : MonoBehaviour
         {
             m_ChangeCharacter3 = true;
         }
+        TestCharater = 0;
         if (TextLocalization.Language.text("CIce") != "CIce")
         {
             int.TryParse(TextLocalization.Language.text("CIce"), out TestCharater);
@@ -2038,6 +2041,7 @@ public class PxTapGameControl : MonoBehaviour
         {
             MasterAudio.PlaySoundAndForget("KillBakemono");
             m_isPlayBoss = false;
+            m_isKillPet = false;
             m_Clontrol.m_BossTimeBar.fillAmount = 1;
             StopCoroutine(BossTime());
 
@@ -3657,10 +3661,10 @@ public class PxTapGameControl : MonoBehaviour
         if (err == null)
         {
             DeBug("新伺服器時間:" + Convert.ToDateTime(message).ToString() + "\n" + "舊伺服器時間:" + m_LoadServerTime.ToString() + "\n" + "相對伺服器時間:" + m_LoadServerTime.AddSeconds(m_GameDuration));
-            TimeSpan _runTime = new TimeSpan(m_LoadServerTime.AddSeconds(m_GameDuration).Hour, m_LoadServerTime.AddSeconds(m_GameDuration).Minute, m_LoadServerTime.AddSeconds(m_GameDuration).Second);
-            TimeSpan _nowTime = new TimeSpan(Convert.ToDateTime(message).Hour, Convert.ToDateTime(message).Minute, Convert.ToDateTime(message).Second);
-            // Only the time of day is compared. If the server clock is behind start time plus
-            // local play time, the game warns and reloads the loading scene. Otherwise it
+            TimeSpan _runTime = new TimeSpan((m_LoadServerTime.AddSeconds(m_GameDuration) - DateTime.MinValue).Days, m_LoadServerTime.AddSeconds(m_GameDuration).Hour, m_LoadServerTime.AddSeconds(m_GameDuration).Minute, m_LoadServerTime.AddSeconds(m_GameDuration).Second);
+            TimeSpan _nowTime = new TimeSpan((Convert.ToDateTime(message) - DateTime.MinValue).Days, Convert.ToDateTime(message).Hour, Convert.ToDateTime(message).Minute, Convert.ToDateTime(message).Second);
+            // Date and time are compared to the second. If the server clock is behind start time
+            // plus local play time, the game warns and reloads the loading scene. Otherwise it
             // refetches and keeps checking.
             if (_nowTime.TotalSeconds / _runTime.TotalSeconds < 1)
             {

@@ -240,10 +240,13 @@ namespace UnityEngine
 
         public int AddKey(float time, float value)
         {
+            if (m_Keys.Exists(k => k.time == time)) return -1;
             m_Keys.Add(new Keyframe(time, value));
             m_Keys.Sort((a, b) => a.time.CompareTo(b.time));
             return m_Keys.FindIndex(k => k.time == time);
         }
+
+        public void RemoveKey(int index) { m_Keys.RemoveAt(index); }
 
         public float Evaluate(float time)
         {

@@ -2844,11 +2844,11 @@ public class PxTapGameControl : MonoBehaviour
                         // Crit chance in percent is (base + 0.2 on a TonTon + pet crit) × 100,
                         // plus artifact and equipment points, capped at 100, against a roll of
                         // 1..100. The base 0.02 gives 2 percent, and hitting a TonTon adds 20.
-                        bool _ = UnityEngine.Random.Range(1, 100 + 1) <= Mathf.Min((m_Crit + _TonCrit + PetForm.instance.GetPetSkillCrit()) * 100 + ArtifactForm.instance.m_Crit + EquipmentFrom.GetCrity(), 100);
+                        bool _isCrit = UnityEngine.Random.Range(1, 100 + 1) <= Mathf.Min((m_Crit + _TonCrit + PetForm.instance.GetPetSkillCrit()) * 100 + ArtifactForm.instance.m_Crit + EquipmentFrom.GetCrity(), 100);
                         // Crit multiplier is m_CritDamage × (1 + bonus percent / 100). With 10 and
                         // a 50 percent bonus that is 15. A TonTon hit multiplies it by 4 again,
                         // giving 60.
-                        float _CritMul = _ ? m_CritDamage * (1 + (PetForm.instance.GetPetSkillCritDamage() + ArtifactForm.instance.m_CritDamage + EquipmentFrom.GetCrityDamage()) / 100) : 1;
+                        float _CritMul = _isCrit ? m_CritDamage * (1 + (PetForm.instance.GetPetSkillCritDamage() + ArtifactForm.instance.m_CritDamage + EquipmentFrom.GetCrityDamage()) / 100) : 1;
                         m_NowCharacter.Attack();
                         if (m_TouchCoinSkill)
                         {
@@ -2856,9 +2856,9 @@ public class PxTapGameControl : MonoBehaviour
                             // percentage of the monster's reward as one coin.
                             SprayCGValue.insinstance.SetCoin(1, m_NowBakemono.m_Money * (m_TouchCoin / 100), m_NowBakemono.gameObject);
                         }
-                        m_NowBakemono.Damage(0, HeroForm.instance.GetAllTouchDamage(), _CritMul * _TonCritMul, _, _isTon);
+                        m_NowBakemono.Damage(0, HeroForm.instance.GetAllTouchDamage(), _CritMul * _TonCritMul, _isCrit, _isTon);
                         //-------------------------------------------------------------------------------------Crit
-                        if (_)
+                        if (_isCrit)
                         {
                             StartCoroutine(Wobble());
                             PXSave.instance.CritCount = PXSave.instance.CritCount + 1;
@@ -2890,16 +2890,16 @@ public class PxTapGameControl : MonoBehaviour
                             bool _isTon = hit.collider.name == "TonTon" || hit.collider.name == "TonTon(Clone)";
                             float _TonCrit = _isTon ? 0.2f : 0;
                             float _TonCritMul = _isTon ? 4f : 1;
-                            bool _ = UnityEngine.Random.Range(1, 100 + 1) <= Mathf.Min((m_Crit + _TonCrit + PetForm.instance.GetPetSkillCrit()) * 100 + ArtifactForm.instance.m_Crit + EquipmentFrom.GetCrity(), 100);
-                            float _CritMul = _ ? m_CritDamage * (1 + (PetForm.instance.GetPetSkillCritDamage() + ArtifactForm.instance.m_CritDamage + EquipmentFrom.GetCrityDamage()) / 100) : 1;
+                            bool _isCrit = UnityEngine.Random.Range(1, 100 + 1) <= Mathf.Min((m_Crit + _TonCrit + PetForm.instance.GetPetSkillCrit()) * 100 + ArtifactForm.instance.m_Crit + EquipmentFrom.GetCrity(), 100);
+                            float _CritMul = _isCrit ? m_CritDamage * (1 + (PetForm.instance.GetPetSkillCritDamage() + ArtifactForm.instance.m_CritDamage + EquipmentFrom.GetCrityDamage()) / 100) : 1;
                             m_NowCharacter.Attack();
                             if (m_TouchCoinSkill)
                             {
                                 SprayCGValue.insinstance.SetCoin(1, m_NowBakemono.m_Money * (m_TouchCoin / 100), m_NowBakemono.gameObject);
                             }
-                            m_NowBakemono.Damage(0, HeroForm.instance.GetAllTouchDamage(), _CritMul * _TonCritMul, _, _isTon);
+                            m_NowBakemono.Damage(0, HeroForm.instance.GetAllTouchDamage(), _CritMul * _TonCritMul, _isCrit, _isTon);
                             //-------------------------------------------------------------------------------------Crit
-                            if (_)
+                            if (_isCrit)
                             {
                                 StartCoroutine(Wobble());
                                 PXSave.instance.CritCount = PXSave.instance.CritCount + 1;
@@ -2941,16 +2941,16 @@ public class PxTapGameControl : MonoBehaviour
                         bool _isTon = hit.collider.name == "TonTon" || hit.collider.name == "TonTon(Clone)";
                         float _TonCrit = _isTon ? 0.2f : 0;
                         float _TonCritMul = _isTon ? 4f : 1;
-                        bool _ = UnityEngine.Random.Range(1, 100 + 1) <= Mathf.Min((m_Crit + _TonCrit + PetForm.instance.GetPetSkillCrit()) * 100 + ArtifactForm.instance.m_Crit + EquipmentFrom.GetCrity(), 100);
-                        float _CritMul = _ ? m_CritDamage * (1 + (PetForm.instance.GetPetSkillCritDamage() + ArtifactForm.instance.m_CritDamage + EquipmentFrom.GetCrityDamage()) / 100) : 1;
+                        bool _isCrit = UnityEngine.Random.Range(1, 100 + 1) <= Mathf.Min((m_Crit + _TonCrit + PetForm.instance.GetPetSkillCrit()) * 100 + ArtifactForm.instance.m_Crit + EquipmentFrom.GetCrity(), 100);
+                        float _CritMul = _isCrit ? m_CritDamage * (1 + (PetForm.instance.GetPetSkillCritDamage() + ArtifactForm.instance.m_CritDamage + EquipmentFrom.GetCrityDamage()) / 100) : 1;
                         m_NowCharacter.Attack();
                         if (m_TouchCoinSkill)
                         {
                             SprayCGValue.insinstance.SetCoin(1, m_NowBakemono.m_Money * (m_TouchCoin / 100), m_NowBakemono.gameObject);
                         }
-                        m_NowBakemono.Damage(0, HeroForm.instance.GetAllTouchDamage(), _CritMul * _TonCritMul, _, _isTon);
+                        m_NowBakemono.Damage(0, HeroForm.instance.GetAllTouchDamage(), _CritMul * _TonCritMul, _isCrit, _isTon);
                         //-------------------------------------------------------------------------------------Crit
-                        if (_)
+                        if (_isCrit)
                         {
                             StartCoroutine(Wobble());
                             PXSave.instance.CritCount = PXSave.instance.CritCount + 1;
@@ -2984,17 +2984,17 @@ public class PxTapGameControl : MonoBehaviour
                             bool _isTon = hit.collider.name == "TonTon" || hit.collider.name == "TonTon(Clone)";
                             float _TonCrit = _isTon ? 0.2f : 0;
                             float _TonCritMul = _isTon ? 4f : 1;
-                            bool _ = UnityEngine.Random.Range(1, 100 + 1) <= Mathf.Min((m_Crit + _TonCrit + PetForm.instance.GetPetSkillCrit()) * 100 + ArtifactForm.instance.m_Crit + EquipmentFrom.GetCrity(), 100);
-                            float _CritMul = _ ? m_CritDamage * (1 + (PetForm.instance.GetPetSkillCritDamage() + ArtifactForm.instance.m_CritDamage + EquipmentFrom.GetCrityDamage()) / 100) : 1;
+                            bool _isCrit = UnityEngine.Random.Range(1, 100 + 1) <= Mathf.Min((m_Crit + _TonCrit + PetForm.instance.GetPetSkillCrit()) * 100 + ArtifactForm.instance.m_Crit + EquipmentFrom.GetCrity(), 100);
+                            float _CritMul = _isCrit ? m_CritDamage * (1 + (PetForm.instance.GetPetSkillCritDamage() + ArtifactForm.instance.m_CritDamage + EquipmentFrom.GetCrityDamage()) / 100) : 1;
                             m_NowCharacter.Attack();
                             if (m_TouchCoinSkill)
                             {
                                 SprayCGValue.insinstance.SetCoin(1, m_NowBakemono.m_Money * (m_TouchCoin / 100), m_NowBakemono.gameObject);
                             }
-                            m_NowBakemono.Damage(0, HeroForm.instance.GetAllTouchDamage(), _CritMul * _TonCritMul, _, _isTon);
+                            m_NowBakemono.Damage(0, HeroForm.instance.GetAllTouchDamage(), _CritMul * _TonCritMul, _isCrit, _isTon);
                             //-------------------------------------------------------------------------------------Crit
 
-                            if (_)
+                            if (_isCrit)
                             {
                                 StartCoroutine(Wobble());
                                 PXSave.instance.CritCount = PXSave.instance.CritCount + 1;

@@ -2254,7 +2254,7 @@ public class PxTapGameControl : MonoBehaviour
                     if (i_Atk < (m_NowBakemono.m_BossAttackProbability * (1 - ArtifactForm.instance.m_PetDeathPossibility / 100)) && m_PetCount > 0)
                     {
                         m_isKillPet = true;
-                        int i_petDeathCount = 0;
+                        int i_livePetCount = 0;
                         // This counts only pets whose state is neither 0 nor 3. KillPet needs at
                         // least one such pet, otherwise its random pick would never end.
                         for (int i_KpCount = 0; i_KpCount < m_Pet.Length; i_KpCount++)
@@ -2262,10 +2262,10 @@ public class PxTapGameControl : MonoBehaviour
                             if (PetForm.instance.GetPetState(i_KpCount) != 3 && PetForm.instance.GetPetState(i_KpCount) != 0) //Close時無法Kill
 
                             {
-                                i_petDeathCount++;
+                                i_livePetCount++;
                             }
                         }
-                        if (i_petDeathCount > 0)
+                        if (i_livePetCount > 0)
                         {
                             StartCoroutine(KillPet());
                         }

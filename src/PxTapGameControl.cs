@@ -2257,9 +2257,9 @@ public class PxTapGameControl : MonoBehaviour
                         int i_livePetCount = 0;
                         // This counts only pets whose state is neither 0 nor 3. KillPet needs at
                         // least one such pet, otherwise its random pick would never end.
-                        for (int i_KpCount = 0; i_KpCount < m_Pet.Length; i_KpCount++)
+                        for (int i_petIndex = 0; i_petIndex < m_Pet.Length; i_petIndex++)
                         {
-                            if (PetForm.instance.GetPetState(i_KpCount) != 3 && PetForm.instance.GetPetState(i_KpCount) != 0) //Close時無法Kill
+                            if (PetForm.instance.GetPetState(i_petIndex) != 3 && PetForm.instance.GetPetState(i_petIndex) != 0) //Close時無法Kill
 
                             {
                                 i_livePetCount++;

@@ -363,10 +363,10 @@ public class PxTapGameControl : MonoBehaviour
     /// </summary>
     void CharacterAndPetInit()
     {
-        for (int CharacterCount = 0; CharacterCount < m_AllCharacter.Length; CharacterCount++)
+        for (int i_character = 0; i_character < m_AllCharacter.Length; i_character++)
         {
-            m_AllCharacter[CharacterCount].Init();
-            m_AllCharacter[CharacterCount].CloseCharacter();
+            m_AllCharacter[i_character].Init();
+            m_AllCharacter[i_character].CloseCharacter();
         }
         for (int i = 0; i < m_Pet.Length; i++)
         {

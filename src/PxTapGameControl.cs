@@ -3128,9 +3128,9 @@ public class PxTapGameControl : MonoBehaviour
         #endregion
 
         #region 課金設定
-        for (int i_chSkill = 0; i_chSkill < m_Clontrol.m_OtherItemField.m_CashItem.Length; i_chSkill++)
+        for (int i_cash = 0; i_cash < m_Clontrol.m_OtherItemField.m_CashItem.Length; i_cash++)
         {
-            m_Clontrol.m_OtherItemField.m_CashItem[i_chSkill].SetCashItem();
+            m_Clontrol.m_OtherItemField.m_CashItem[i_cash].SetCashItem();
         }
         #endregion
 

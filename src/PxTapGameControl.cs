@@ -3792,10 +3792,10 @@ public class PxTapGameControl : MonoBehaviour
 
     private IEnumerator CashSkill2()
     {
-        GFX _skill1 = ObjectPool.instance.GetObj<GFX>("CashSkill2");
-        if (_skill1 != null)
+        GFX _CashSkill2 = ObjectPool.instance.GetObj<GFX>("CashSkill2");
+        if (_CashSkill2 != null)
         {
-            _skill1.Setup(m_NowCharacter.transform.position);
+            _CashSkill2.Setup(m_NowCharacter.transform.position);
         }
         MasterAudio.PlaySoundAndForget("CashSkill2");
         yield return new WaitForSeconds(1);

@@ -3833,11 +3833,11 @@ public class PxTapGameControl : MonoBehaviour
     /// <returns></returns>
     private IEnumerator Shake()
     {
-        float m_TimeCount = 0;
+        float timecount = 0;
         // The shake lasts 1.5 s with ±20 offsets. Panels are reset to zero afterwards.
-        while(m_TimeCount <= 1.5f)
+        while(timecount <= 1.5f)
         {
-            m_TimeCount += Time.deltaTime;
+            timecount += Time.deltaTime;
             for (int i = 0; i < m_WobblePanel.Length; i++)
             {
                 m_WobblePanel[i].transform.localPosition = new Vector3(UnityEngine.Random.Range(-20, 20), 0, 0);

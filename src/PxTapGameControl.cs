@@ -3379,9 +3379,9 @@ public class PxTapGameControl : MonoBehaviour
         ZallaDexLogin.GameServer.achieveQuery(OnTrophyUpdated);
         // The daily reset hour is 14 plus the DSTime offset from localization text, read on the
         // server clock.
-        int Atime = 14 + m_DSTime;
+        int resetHour = 14 + m_DSTime;
 
-        if(int.Parse(ZallaDexLogin.GameServer.ServerTime.ToString("HH")) >= Atime)
+        if(int.Parse(ZallaDexLogin.GameServer.ServerTime.ToString("HH")) >= resetHour)
         {
             // The reset happens when more than 23 hours have passed since the stored login time,
             // or when the last login was before the reset hour or on another day. Either way the
@@ -3400,7 +3400,7 @@ public class PxTapGameControl : MonoBehaviour
                 PXSave.instance.Daily_CritCount = (float)0;
                 PXSave.instance.DBH = (int)PXSave.instance.NowLevel;
             }
-            else if (((int.Parse(ZallaDexLogin.GameServer.loginTime.ToString("HH"))) < Atime) || (ZallaDexLogin.GameServer.ServerTime.ToString("dd") != ZallaDexLogin.GameServer.loginTime.ToString("dd")))
+            else if (((int.Parse(ZallaDexLogin.GameServer.loginTime.ToString("HH"))) < resetHour) || (ZallaDexLogin.GameServer.ServerTime.ToString("dd") != ZallaDexLogin.GameServer.loginTime.ToString("dd")))
             {
                 ZallaDexLogin.GameServer.loginTime = ZallaDexLogin.GameServer.ServerTime;
                 CheckinTab.firstOpen = true;

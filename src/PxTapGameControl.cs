@@ -1371,7 +1371,7 @@ public class PxTapGameControl : MonoBehaviour
         }
         else
         {
-            PXSave.instance.NowLevel = (int)3499;
+            PXSave.instance.NowLevel = 3499;
             m_LevelPoint = 0;
         }
 
@@ -1469,11 +1469,11 @@ public class PxTapGameControl : MonoBehaviour
         m_Clontrol.m_BakemonoName.text = TextLocalization.Language.text(m_NowBakemono.name);
         // Daily boss HP uses DBH, the level saved at the daily reset, offset by 11 levels. Past
         // 145 it grows by 1.17 per level. DBH 0 gives 18.5 × 1.57^11.
-        m_BossHP = 18.5f * System.Math.Pow(1.57, (int)System.Math.Min((int)PXSave.instance.DBH + 11, 156)) * System.Math.Pow(1.17, (int)System.Math.Max(0, (int)PXSave.instance.DBH - 145));
+        m_BossHP = 18.5f * System.Math.Pow(1.57, System.Math.Min(PXSave.instance.DBH + 11, 156)) * System.Math.Pow(1.17, System.Math.Max(0, PXSave.instance.DBH - 145));
         m_AllBossHP = m_BossHP;
         // Daily boss coin uses the base reward formula with DBH + 1 capped at 150, without the
         // artifact bonuses.
-        m_BossMoney = System.Math.Ceiling(m_AllBossHP * (0.02 + 0.00045 * System.Math.Min((int)PXSave.instance.DBH + 1, 150)));
+        m_BossMoney = System.Math.Ceiling(m_AllBossHP * (0.02 + 0.00045 * System.Math.Min(PXSave.instance.DBH + 1, 150)));
         m_NowBakemono.SetData(i_type, m_BossHP, m_BossMoney);
         m_Clontrol.m_BakemonoHP.text = ACValue.instance.SetString(m_BossHP) + " HP";
         m_Clontrol.m_BakemonoHPBar.fillAmount = 1;
@@ -1856,7 +1856,7 @@ public class PxTapGameControl : MonoBehaviour
         // Base HP for a level: 18.5 × 1.57^n, where n is the 1-based level capped at 156, times
         // 1.17 for each level past 156. Level 1 gives about 29.0. Level 160 gives 18.5 × 1.57^156
         // × 1.17^4.
-        m_BossHP = 18.5f * System.Math.Pow(1.57, (int)System.Math.Min((int)PXSave.instance.NowLevel + 1, 156)) * System.Math.Pow(1.17, (int)System.Math.Max(0, (int)PXSave.instance.NowLevel + 1 - 156));
+        m_BossHP = 18.5f * System.Math.Pow(1.57, System.Math.Min((int)PXSave.instance.NowLevel + 1, 156)) * System.Math.Pow(1.17, System.Math.Max(0, (int)PXSave.instance.NowLevel + 1 - 156));
         if (i_type == 2)
         {
             // The boss multiplier repeats every 10 levels: ×2, ×4, ×6, ×7, ×10 for levels ending 1
@@ -1997,7 +1997,7 @@ public class PxTapGameControl : MonoBehaviour
     public IEnumerator Wobble ()
     {
         // Shake setting 0 disables wobble, 1 shakes by ±5 and anything else by ±15, for 0.35 s.
-        if ((int) SystemSettings.SettingData.instance.shake == 0)
+        if (SystemSettings.SettingData.instance.shake == 0)
         {
             yield return null;
             yield break;
@@ -2005,7 +2005,7 @@ public class PxTapGameControl : MonoBehaviour
 
         var timecount = 0.0F;
         // Wobble
-        int area = (int) SystemSettings.SettingData.instance.shake == 1 ? 5 : 15;
+        int area = SystemSettings.SettingData.instance.shake == 1 ? 5 : 15;
         while (timecount <= 0.35f)
         {
             for (int i = 0; i < m_WobblePanel.Length; i++)
@@ -2526,7 +2526,7 @@ public class PxTapGameControl : MonoBehaviour
         StopCoroutine(m_FlyRewardRoutine);
         // Rebirth resets level, progress, pets, skills, hero damage and coins, then saves and
         // reports at once.
-        PXSave.instance.NowLevel = (int)0;
+        PXSave.instance.NowLevel = 0;
         m_LevelPoint = 0;
         m_PetCount = 0;
         m_CharacterLV = 1;
@@ -3780,7 +3780,7 @@ public class PxTapGameControl : MonoBehaviour
     {
         // The coin for this skill is 5000 times the normal reward base for the current level,
         // without bonuses.
-        double i_HP = 18.5f * System.Math.Pow(1.57, (int)System.Math.Min((int)PXSave.instance.NowLevel + 1, 156)) * System.Math.Pow(1.17, (int)System.Math.Max(0, (int)PXSave.instance.NowLevel + 1 - 156));
+        double i_HP = 18.5f * System.Math.Pow(1.57, System.Math.Min((int)PXSave.instance.NowLevel + 1, 156)) * System.Math.Pow(1.17, System.Math.Max(0, (int)PXSave.instance.NowLevel + 1 - 156));
         double i_addCoin = System.Math.Ceiling(i_HP * (0.02 + 0.00045 * System.Math.Min((int)PXSave.instance.NowLevel + 1, 150))) * 5000;
         m_Tanjian.Move(i_addCoin);
         yield return new WaitForSeconds(9);

@@ -256,7 +256,7 @@ public class PXSave {
                 instance.TransCrystal += amount;
                 break;
             case InGameCurrency.Peeling:
-                instance.Peeling += (int)amount;
+                instance.Peeling += amount;
                 break;
         }
 

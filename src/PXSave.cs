@@ -385,7 +385,7 @@ public class PXSave {
     public static JSONClass GetPet() {
         JSONClass json = new JSONClass();
         json["count"].AsInt = PxTapGameControl.instance.m_PetCount;
-        for (int i = 0; i < 33; i++) {
+        for (int i = 0; i < PetForm.m_PetMax; i++) {
             json["lv" + i.ToString()].AsInt = PetForm.instance.GetLv(i);
             json["skillcount" + i.ToString()].AsInt = PetForm.instance.GetSkillCount(i);
             json["state" + i.ToString()].AsInt = PetForm.instance.GetPetState(i);
@@ -847,7 +847,7 @@ public class PXSave {
             // 寵物部分
 
             PxTapGameControl.instance.m_PetCount = json["petform"]["count"].AsInt;
-            for (int i = 0; i < 33; i++) {
+            for (int i = 0; i < PetForm.m_PetMax; i++) {
                 PetForm.instance.m_Lv[i] = json["petform"]["lv" + i.ToString()].AsInt;
                 PetForm.instance.m_SkillCount[i] = json["petform"]["skillcount" + i.ToString()].AsInt;
                 PetForm.instance.m_State[i] = json["petform"]["state" + i.ToString()].AsInt;

@@ -613,7 +613,7 @@ public class PXSave {
           return;
         }
         System.String res = message;
-        System.String temp;
+        System.String decryptedText;
         JSONClass json = new JSONClass();
         if (res[0] == '{') {
             try {
@@ -642,9 +642,9 @@ public class PXSave {
             }
         } else {
             try {
-                temp = GameSecurity.StringCipher.Decrypt(res);
-                json = (JSONClass)JSONNode.Parse(temp);
-                PxTapGameControl.DeBug("Json decryptedString : " + temp);
+                decryptedText = GameSecurity.StringCipher.Decrypt(res);
+                json = (JSONClass)JSONNode.Parse(decryptedText);
+                PxTapGameControl.DeBug("Json decryptedString : " + decryptedText);
                 if (json["saveVersion"].AsInt > 0) {
                     instance.playerID = json["playerID"];
                     instance.playerName = json["playerName"];
@@ -660,9 +660,9 @@ public class PXSave {
                     message = PlayerPrefs.GetString("backup");
 
                     try {
-                        temp = GameSecurity.StringCipher.Decrypt(message);
-                        json = (JSONClass)JSONNode.Parse(temp);
-                        PlayerPrefs.SetString("data", temp);
+                        decryptedText = GameSecurity.StringCipher.Decrypt(message);
+                        json = (JSONClass)JSONNode.Parse(decryptedText);
+                        PlayerPrefs.SetString("data", decryptedText);
                     } catch {
                         if (LoadCount >= LoadCountMax) {
                             TextEffect.Notice(TextLocalization.Language.text("reportFail"));

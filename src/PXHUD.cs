@@ -292,10 +292,9 @@ public class PXHUD : MBehaviour {
 		else
 		{
 			if(!restartInit) return;
-			// Despite the name this holds minutes; more than 15 minutes away reloads the loading
-			// scene.
-			double secondsPassed = (DateTime.Now - suspendTime).TotalMinutes;
-			if(secondsPassed > 15d)
+			// More than 15 minutes away reloads the loading scene.
+			double minutesPassed = (DateTime.Now - suspendTime).TotalMinutes;
+			if(minutesPassed > 15d)
 			{
 				GameServer.Release();
 				TextEffect.Release();

@@ -335,8 +335,7 @@ public class PXSave {
         if (PxTapGameControl.instance.m_CharacterLV <= 0 || HeroForm.instance.GetDMG() <= 0)
         {
             PxTapGameControl.DeBug("上傳舊資料");
-            string JsonData = PlayerPrefs.GetString("data");
-            json = (JSONClass)JSONNode.Parse(JsonData);
+            json = (JSONClass)JSONNode.Parse(PlayerPrefs.GetString("data"));
         }
         else
         {

@@ -2481,8 +2481,7 @@ public class PxTapGameControl : MonoBehaviour
         {
             // A reward flies every 100 to 130 s while m_isReward holds. During double rewards both
             // flyers appear, each at ×2.
-            float _time = UnityEngine.Random.Range(100, 130);
-            yield return new WaitForSeconds(_time);
+            yield return new WaitForSeconds(UnityEngine.Random.Range(100, 130));
             if (ZallaDexLogin.GameServer.ServerTime < m_DoubleRewardsOverTime)
             {
                 m_DoubleRewards = true;

@@ -10,20 +10,17 @@ public class SpriteNumber : MonoBehaviour {
 
     public void SetNumber(long i_num)
     {
-        string tempStr = i_num.ToString();
-        SetNumber(tempStr);
+        SetNumber(i_num.ToString());
     }
 
     public void SetNumber(int i_num)
     {
-        string tempStr = i_num.ToString();
-        SetNumber(tempStr);
+        SetNumber(i_num.ToString());
     }
 
     public void SetNumber(ulong i_num)
     {
-        string tempStr = i_num.ToString();
-        SetNumber(tempStr);
+        SetNumber(i_num.ToString());
     }
 
     /// <summary>

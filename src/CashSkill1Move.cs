@@ -22,7 +22,7 @@ public class CashSkill1Move : MonoBehaviour
 		{
 			if(i > 0)
 			{
-				m_CoinObjs[i] = (CashSkill1ShowCoin)Instantiate(m_CoinObj
+				m_CoinObjs[i] = Instantiate(m_CoinObj
 					, gameObject.transform.parent);
 				m_CoinObjs[i].gameObject.SetActive(false);
 			}

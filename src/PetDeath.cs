@@ -68,7 +68,7 @@ public class PetDeath : MonoBehaviour
             }
             else
             {
-                m_Lists[i] = (PetDeathList)Instantiate(m_List);
+                m_Lists[i] = Instantiate(m_List);
                 m_Lists[i].transform.parent = m_List.transform.parent;
                 m_Lists[i].transform.localScale = m_List.transform.localScale;
                 // Each clone sits one row height below the previous one: row i is offset by -(i-1)

@@ -111,11 +111,11 @@ public class AFInfo : MonoBehaviour {
 		if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0 && int.Parse(ArtifactForm.instance.GetAFData(m_AFNumber, 3)) > 9000)
         {
 			m_AFLv.text = ArtifactForm.instance.GetAFHave(i_ItemNumber, 2) + "([0077FF]+" + 
-		    ((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] + (int)EquipmentFrom.instance.m_AllAFPoints + HeroForm.instance.m_ChangeBuffAFLeveUp ) + "[-])";
+		    (EquipmentFrom.instance.m_AFPoints[i_ItemNumber] + EquipmentFrom.instance.m_AllAFPoints + HeroForm.instance.m_ChangeBuffAFLeveUp ) + "[-])";
         }
-        else if(((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+        else if((EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 			&& (int.Parse(ArtifactForm.instance.GetAFData(m_AFNumber, 3)) > 9000))
-			m_AFLv.text = ArtifactForm.instance.GetAFHave(i_ItemNumber, 2) + "(+" + ((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] + (int)EquipmentFrom.instance.m_AllAFPoints ) + ")";
+			m_AFLv.text = ArtifactForm.instance.GetAFHave(i_ItemNumber, 2) + "(+" + (EquipmentFrom.instance.m_AFPoints[i_ItemNumber] + EquipmentFrom.instance.m_AllAFPoints ) + ")";
 		else m_AFLv.text = ArtifactForm.instance.GetAFHave(i_ItemNumber, 2);
 
 		m_R1.text = NowResult1(i_AFNumber, i_ItemNumber);
@@ -126,13 +126,13 @@ public class AFInfo : MonoBehaviour {
 		int Result = int.Parse(ArtifactForm.instance.GetAFData(m_AFNumber, 5)) + (int.Parse(ArtifactForm.instance.GetAFHave(i_ItemNumber, 2)) -1 ) * int.Parse(ArtifactForm.instance.GetAFData(m_AFNumber, 7));
 		// These are the bonus levels converted to percent with the same per-level step. For
 		// example, 2 item points, 1 global point, 0 hero buff and a step of 5 give 15.
-		int uPoint = ((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] + (int)EquipmentFrom.instance.m_AllAFPoints + HeroForm.instance.m_ChangeBuffAFLeveUp) * int.Parse(ArtifactForm.instance.GetAFData(m_AFNumber, 7));
+		int uPoint = (EquipmentFrom.instance.m_AFPoints[i_ItemNumber] + EquipmentFrom.instance.m_AllAFPoints + HeroForm.instance.m_ChangeBuffAFLeveUp) * int.Parse(ArtifactForm.instance.GetAFData(m_AFNumber, 7));
 
 		// This branch order mirrors the level label above: the hero buff wins, then item or global
 		// points, then the plain value.
 		if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0 && int.Parse(ArtifactForm.instance.GetAFData(m_AFNumber, 3)) > 9000)
 			m_R2.text = "+" + Result + "([0077FF]+" + uPoint + "[-])% " + TextLocalization.Language.text("cohtap032");
-        else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+        else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 		{
 			if (int.Parse(ArtifactForm.instance.GetAFData(m_AFNumber, 3)) > 9000)
 				m_R2.text = "+" + Result + "(+" + uPoint + ")% " + TextLocalization.Language.text("cohtap032");
@@ -215,7 +215,7 @@ public class AFInfo : MonoBehaviour {
 		float Result = float.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 4)) + (float.Parse(ArtifactForm.instance.GetAFHave(i_ItemNumber, 2)) -1 ) * float.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 6));
 		// These are the bonus levels in effect units, using column 6 as the step, unlike the DPS
 		// line, which uses column 7.
-		float uPoint = ((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] + (int)EquipmentFrom.instance.m_AllAFPoints + HeroForm.instance.m_ChangeBuffAFLeveUp) * float.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 6));
+		float uPoint = (EquipmentFrom.instance.m_AFPoints[i_ItemNumber] + EquipmentFrom.instance.m_AllAFPoints + HeroForm.instance.m_ChangeBuffAFLeveUp) * float.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 6));
 
 		// Numbers 0, 1 and 2 splice the hero-specific skill name into the "[skill]" placeholder.
 		// The key is a prefix plus m_Character, so a character without a matching key gets
@@ -224,7 +224,7 @@ public class AFInfo : MonoBehaviour {
 		    if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap138").Replace("[skill]", TextLocalization.Language.text("cohtap002" + PxTapGameControl.instance.m_Character)) + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap138").Replace("[skill]", TextLocalization.Language.text("cohtap002" + PxTapGameControl.instance.m_Character)) + Result + "([0077FF]+" + uPoint + "[-])%";
-		    else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+		    else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap138").Replace("[skill]", TextLocalization.Language.text("cohtap002" + PxTapGameControl.instance.m_Character)) + Result + "(+" + uPoint+ ")%";
 			else return TextLocalization.Language.text("cohtap138").Replace("[skill]", TextLocalization.Language.text("cohtap002" + PxTapGameControl.instance.m_Character)) + Result + "%";
 
@@ -232,7 +232,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap133").Replace("[skill]", TextLocalization.Language.text("cohtap004" + PxTapGameControl.instance.m_Character)) + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap133").Replace("[skill]", TextLocalization.Language.text("cohtap004" + PxTapGameControl.instance.m_Character)) + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap133").Replace("[skill]", TextLocalization.Language.text("cohtap004" + PxTapGameControl.instance.m_Character)) + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap133").Replace("[skill]", TextLocalization.Language.text("cohtap004" + PxTapGameControl.instance.m_Character)) + Result + "%";
 
@@ -240,7 +240,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap131").Replace("[skill]", TextLocalization.Language.text("cohtap004" + PxTapGameControl.instance.m_Character)) + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap131").Replace("[skill]", TextLocalization.Language.text("cohtap004" + PxTapGameControl.instance.m_Character)) + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap131").Replace("[skill]", TextLocalization.Language.text("cohtap004" + PxTapGameControl.instance.m_Character)) + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap131").Replace("[skill]", TextLocalization.Language.text("cohtap004" + PxTapGameControl.instance.m_Character)) + Result + "%";
 
@@ -248,7 +248,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap137") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap137") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap137") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap137") + Result + "%";
 
@@ -256,7 +256,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap134") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap134") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap134") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap134") + Result + "%";
 
@@ -264,7 +264,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap128") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap128") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap128") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap128") + Result + "%";
 
@@ -272,7 +272,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap142") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap142") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap142") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap142") + Result + "%";
 
@@ -280,7 +280,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap117") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap117") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap117") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap117") + Result + "%";
 
@@ -288,7 +288,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap116") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap116") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap116") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap116") + Result + "%";
 
@@ -296,7 +296,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap130") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap130") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap130") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap130") + Result + "%";
 
@@ -304,7 +304,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap135") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap135") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap135") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap135") + Result + "%";
 
@@ -312,7 +312,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap123") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap123") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap123") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap123") + Result + "%";
 
@@ -320,7 +320,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000)
 				return TextLocalization.Language.text("cohtap125") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap125") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap125") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap125") + Result + "%";
 
@@ -328,7 +328,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap127") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap127") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap127") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap127") + Result + "%";
 
@@ -336,7 +336,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap140") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap140") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap140") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap140") + Result + "%";
 
@@ -344,7 +344,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap136") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap136") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap136") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap136") + Result + "%";
 
@@ -352,7 +352,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap120") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap120") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap120") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap120") + Result + "%";
 
@@ -360,7 +360,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap115") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap115") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap115") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap115") + Result + "%";
 
@@ -368,7 +368,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap126") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap126") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap126") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap126") + Result + "%";
 
@@ -376,7 +376,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap129") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap129") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap129") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap129") + Result + "%";
 
@@ -384,7 +384,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap118") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap118") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap118") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap118") + Result + "%";
 
@@ -392,7 +392,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap121") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap121") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap121") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap121") + Result + "%";
 
@@ -400,7 +400,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap145") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap145") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap145") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap145") + Result + "%";
 
@@ -408,7 +408,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000)
 				return TextLocalization.Language.text("cohtap132") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap132") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap132") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap132") + Result + "%";
 
@@ -416,7 +416,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap141") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap141") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap141") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap141") + Result + "%";
 
@@ -424,7 +424,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000)
 				return TextLocalization.Language.text("cohtap144") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap144") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap144") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap144") + Result + "%";
 
@@ -432,7 +432,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap143") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap143") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap143") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap143") + Result + "%";
 
@@ -442,7 +442,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap122").Replace("[RW]", Result + "%");
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap122").Replace("[RW]", Result + "([0077FF]+" + uPoint + "[-])%");
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap122").Replace("[RW]", Result + "(+" + uPoint + ")%");
 			else return TextLocalization.Language.text("cohtap122").Replace("[RW]", Result + "%");
 
@@ -450,7 +450,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000) 
 				return TextLocalization.Language.text("cohtap139") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap139") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap139") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap139") + Result + "%";
 
@@ -458,7 +458,7 @@ public class AFInfo : MonoBehaviour {
 			if (int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 3)) < 9000)
 				return TextLocalization.Language.text("cohtap119") + Result + "%";
 			else if (HeroForm.instance.m_ChangeBuffAFLeveUp > 0) return TextLocalization.Language.text("cohtap119") + Result + "([0077FF]+" + uPoint + "[-])%";
-			else if((int)EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || (int)EquipmentFrom.instance.m_AllAFPoints > 0)
+			else if(EquipmentFrom.instance.m_AFPoints[i_ItemNumber] > 0 || EquipmentFrom.instance.m_AllAFPoints > 0)
 				return TextLocalization.Language.text("cohtap119") + Result + "(+" + uPoint + ")%";
 			else return TextLocalization.Language.text("cohtap119") + Result + "%";
 
@@ -618,10 +618,10 @@ public class AFInfo : MonoBehaviour {
 			// include them. m_AFPoints is indexed here by row, not by artifact number.
 			if (int.Parse(ArtifactForm.instance.GetAFData(int.Parse(ArtifactForm.instance.GetAFHave(i, 0)), 3)) < 9000)
 				Result = int.Parse(ArtifactForm.instance.GetAFData(int.Parse(ArtifactForm.instance.GetAFHave(i, 0)), 5)) + 
-				(int.Parse(ArtifactForm.instance.GetAFHave(i, 2)) + (int)EquipmentFrom.instance.m_AFPoints[i] + (int)EquipmentFrom.instance.m_AllAFPoints - 1)
+				(int.Parse(ArtifactForm.instance.GetAFHave(i, 2)) + EquipmentFrom.instance.m_AFPoints[i] + EquipmentFrom.instance.m_AllAFPoints - 1)
 					* int.Parse(ArtifactForm.instance.GetAFData(int.Parse(ArtifactForm.instance.GetAFHave(i, 0)), 7));
 			else Result = int.Parse(ArtifactForm.instance.GetAFData(int.Parse(ArtifactForm.instance.GetAFHave(i, 0)), 5)) + 
-				(int.Parse(ArtifactForm.instance.GetAFHave(i, 2)) + (int)EquipmentFrom.instance.m_AFPoints[i] + (int)EquipmentFrom.instance.m_AllAFPoints + HeroForm.instance.m_ChangeBuffAFLeveUp - 1)
+				(int.Parse(ArtifactForm.instance.GetAFHave(i, 2)) + EquipmentFrom.instance.m_AFPoints[i] + EquipmentFrom.instance.m_AllAFPoints + HeroForm.instance.m_ChangeBuffAFLeveUp - 1)
 					* int.Parse(ArtifactForm.instance.GetAFData(int.Parse(ArtifactForm.instance.GetAFHave(i, 0)), 7));
 
 			// Each row is scaled by both DPS bonus fields as percentages and then truncated to

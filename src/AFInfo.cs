@@ -142,8 +142,7 @@ public class AFInfo : MonoBehaviour {
 
 		// The next-level line shows only the per-level step, because one more level adds exactly
 		// column 7.
-		int uPlus = int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 7));
-		m_NextR2.text = "+" + uPlus + "% DPS";
+		m_NextR2.text = "+" + int.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 7)) + "% DPS";
 
 		// The base refund grows with the number of owned artifacts n: floor(n * 1.35^n). For
 		// example, n = 3 gives floor(3 * 2.460375) = 7, and n = 10 gives floor(10 * 20.107) = 201.

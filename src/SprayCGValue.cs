@@ -14,14 +14,14 @@ public class SprayCGValue : MonoBehaviour {
 
     public BezierLine[] m_AFObjCount;
 
-    int m_count = 0;
+    int m_PoolIndex = 0;
 
     void Awake()
     {
         insinstance = this;
         // Random start so successive rewards begin at different pool slots; arrays must be
         // non-empty.
-        m_count = Random.Range(0, m_CoinObjCount.Length - 0);
+        m_PoolIndex = Random.Range(0, m_CoinObjCount.Length - 0);
     }
 
     /// <summary>
@@ -30,12 +30,12 @@ public class SprayCGValue : MonoBehaviour {
     /// </summary>
     public void SetCoin(int i_quantity,double i_money, GameObject i_startpos)
     {
-        m_count++;
-        // m_count is shared by all three pools, so it is wrapped against this pool's length before
-        // use.
-        if (m_count > m_CoinObjCount.Length-1)
+        m_PoolIndex++;
+        // m_PoolIndex is shared by all three pools, so it is wrapped against this pool's length
+        // before use.
+        if (m_PoolIndex > m_CoinObjCount.Length-1)
         {
-            m_count = 0;
+            m_PoolIndex = 0;
         }
         double moneyBack = i_money;
         double onceMoney = System.Math.Floor(i_money/i_quantity);
@@ -45,17 +45,17 @@ public class SprayCGValue : MonoBehaviour {
             moneyBack -= onceMoney;
             if (x == i_quantity - 1)
             {
-                m_CoinObjCount[m_count].SetCurrency(System.Math.Floor(moneyBack + onceMoney), i_startpos.transform);
+                m_CoinObjCount[m_PoolIndex].SetCurrency(System.Math.Floor(moneyBack + onceMoney), i_startpos.transform);
             }
             else
             {
-                m_CoinObjCount[m_count].SetCurrency(onceMoney, i_startpos.transform);
+                m_CoinObjCount[m_PoolIndex].SetCurrency(onceMoney, i_startpos.transform);
             }
-            m_count++;
+            m_PoolIndex++;
             
-            if (m_count > m_CoinObjCount.Length-1)
+            if (m_PoolIndex > m_CoinObjCount.Length-1)
             {
-                m_count = 0;
+                m_PoolIndex = 0;
             }
         }
     }
@@ -65,22 +65,22 @@ public class SprayCGValue : MonoBehaviour {
     /// </summary>
     public void SetGem(int i_quantity, double i_gem, GameObject i_startpos)
     {
-        m_count++;
+        m_PoolIndex++;
         PxTapGameControl.instance.m_Clontrol.m_GemLabel.GetComponent<UIMove>().Show();
-        if (m_count > m_GemObjCount.Length - 1)
+        if (m_PoolIndex > m_GemObjCount.Length - 1)
         {
-            m_count = 0;
+            m_PoolIndex = 0;
         }
 
         double gemBack = i_gem;
 
         for (int x = 0; x < i_quantity; x++)
         {
-            m_GemObjCount[m_count].SetCurrency(gemBack, i_startpos.transform);
-            m_count++;
-            if (m_count > m_GemObjCount.Length - 1)
+            m_GemObjCount[m_PoolIndex].SetCurrency(gemBack, i_startpos.transform);
+            m_PoolIndex++;
+            if (m_PoolIndex > m_GemObjCount.Length - 1)
             {
-                m_count = 0;
+                m_PoolIndex = 0;
             }
         }
     }
@@ -90,11 +90,11 @@ public class SprayCGValue : MonoBehaviour {
     /// </summary>
     public void SetAF(int i_quantity, double i_af, GameObject i_startpos)
     {
-        m_count++;
+        m_PoolIndex++;
         PxTapGameControl.instance.m_Clontrol.m_AFLabel.GetComponent<UIMove>().Show();
-        if (m_count > m_AFObjCount.Length - 1)
+        if (m_PoolIndex > m_AFObjCount.Length - 1)
         {
-            m_count = 0;
+            m_PoolIndex = 0;
         }
         double afBack = i_af;
         double onceAF = System.Math.Floor(i_af / i_quantity);
@@ -104,17 +104,17 @@ public class SprayCGValue : MonoBehaviour {
             afBack -= onceAF;
             if (x == i_quantity - 1)
             {
-                m_AFObjCount[m_count].SetCurrency(System.Math.Floor(afBack + onceAF), i_startpos.transform);
+                m_AFObjCount[m_PoolIndex].SetCurrency(System.Math.Floor(afBack + onceAF), i_startpos.transform);
             }
             else
             {
-                m_AFObjCount[m_count].SetCurrency(onceAF, i_startpos.transform);
+                m_AFObjCount[m_PoolIndex].SetCurrency(onceAF, i_startpos.transform);
             }
-            m_count++;
+            m_PoolIndex++;
 
-            if (m_count > m_AFObjCount.Length - 1)
+            if (m_PoolIndex > m_AFObjCount.Length - 1)
             {
-                m_count = 0;
+                m_PoolIndex = 0;
             }
         }
     }

@@ -37,7 +37,7 @@ public class HeroEquipmentStock : MonoBehaviour
     private GFXS m_ef5xx;
     private GFXS m_ef6xx;
     private GFX m_ef4xxS;
-    private int m_efcount;
+    private int m_efIndex;
     private NowEmPage m_nowPage = NowEmPage.Em1xx;
 
     private void Start()
@@ -121,7 +121,7 @@ public class HeroEquipmentStock : MonoBehaviour
         if (m_ef3xx != null) m_ef3xx.SetOpen(m_EffectHero.transform.position);
 
         // The helper effect is fetched every time, even when slot 4 is empty.
-        m_ef4xxS = m_efcount == 0
+        m_ef4xxS = m_efIndex == 0
             ? ObjectPool.instance.GetObj<GFX>("GKLatkmahon")
             : ObjectPool.instance.GetObj<GFX>("GKRatkmahon");
         if (HeroForm.m_EM4xx[0] != "NoItem")
@@ -139,7 +139,7 @@ public class HeroEquipmentStock : MonoBehaviour
                 var vDst = m_ef4xxS.transform.GetChild(0);
                 m_ef4xx.Setup(new Vector3(vDst.transform.position.x, m_EffectHero.transform.position.y));
                 // Toggles 0 and 1 so the next show picks the other side's helper.
-                m_efcount = Mathf.Abs(m_efcount - 1);
+                m_efIndex = Mathf.Abs(m_efIndex - 1);
             }
             else
             {
@@ -340,9 +340,9 @@ public class HeroEquipmentStock : MonoBehaviour
                 HeroForm.m_EM4xx[3] = EquipmentFrom.GetEMHave((int)m_nowPage, i_go.GetComponent<EquipmentItem>()
                     .m_EMNumber, 2);
                 HeroForm.m_EM4xx[4] = i_go.GetComponent<EquipmentItem>().m_EMNumber.ToString();
-                // m_efcount alternates between 0 and 1, choosing the left or right helper effect
+                // m_efIndex alternates between 0 and 1, choosing the left or right helper effect
                 // on each equip; Abs(0-1)=1, Abs(1-1)=0.
-                m_ef4xxS = m_efcount == 0
+                m_ef4xxS = m_efIndex == 0
                     ? ObjectPool.instance.GetObj<GFX>("GKLatkmahon")
                     : ObjectPool.instance.GetObj<GFX>("GKRatkmahon");
                 if (HeroForm.m_EM4xx[0] != "NoItem")
@@ -372,7 +372,7 @@ public class HeroEquipmentStock : MonoBehaviour
                         m_ef4xxS.Setup(m_EffectHero.transform.position);
                         var vDst = m_ef4xxS.transform.GetChild(0);
                         m_ef4xx.Setup(new Vector3(vDst.transform.position.x, m_EffectHero.transform.position.y));
-                        m_efcount = Mathf.Abs(m_efcount - 1);
+                        m_efIndex = Mathf.Abs(m_efIndex - 1);
                     }
                     else
                     {

@@ -33,7 +33,7 @@ public class EquipmentItem : MonoBehaviour
     {
         m_EMNumber = i_Number;
         m_Equipment.spriteName = EquipmentFrom.GetEMHave(i_Group, i_Number, (int)EquipmentHave.name);
-        m_FromUI.spriteName = PxTapGameControl.instance.m_Clontrol.m_EquipmentField.m_EmStockUI.SetFrom(int.Parse(EquipmentFrom.GetEMHave(i_Group, i_Number, 3)));
+        m_FromUI.spriteName = PxTapGameControl.instance.m_Clontrol.m_EquipmentField.m_EmStockUI.GetFrameSprite(int.Parse(EquipmentFrom.GetEMHave(i_Group, i_Number, 3)));
         m_Lv.text = "Lv " + EquipmentFrom.GetEMHave(i_Group, i_Number, (int)EquipmentHave.level);
         m_NewMask.SetActive(EquipmentFrom.instance.m_NewEMItem.Contains(EquipmentFrom.GetEMHave(i_Group, i_Number, 1)));
         m_PutOn.SetActive(i_isPutOn);

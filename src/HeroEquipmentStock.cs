@@ -214,7 +214,7 @@ public class HeroEquipmentStock : MonoBehaviour
         // The frame sprite uses field 3 of the owned item, while HeroForm stores that same field
         // at index 2; SetEMBtn reads index 2 for the frame, so both paths agree.
         m_EqForm[(int)m_nowPage].spriteName =
-            SetFrom(int.Parse(EquipmentFrom.GetEMHave((int)m_nowPage, i_go.GetComponent<EquipmentItem>().m_EMNumber, 3)));
+            GetFrameSprite(int.Parse(EquipmentFrom.GetEMHave((int)m_nowPage, i_go.GetComponent<EquipmentItem>().m_EMNumber, 3)));
         m_EqBtnIcon[(int)m_nowPage].spriteName =
             EquipmentFrom.GetEMHave((int)m_nowPage, i_go.GetComponent<EquipmentItem>().m_EMNumber, 0);
         switch ((int)m_nowPage)
@@ -498,7 +498,7 @@ public class HeroEquipmentStock : MonoBehaviour
         else
         {
             m_EqBtnIcon[0].spriteName = HeroForm.m_EM1xx[0];
-            m_EqForm[0].spriteName = SetFrom(int.Parse(HeroForm.m_EM1xx[2]));
+            m_EqForm[0].spriteName = GetFrameSprite(int.Parse(HeroForm.m_EM1xx[2]));
         }
 
         if (HeroForm.m_EM2xx[1] == string.Empty)
@@ -509,7 +509,7 @@ public class HeroEquipmentStock : MonoBehaviour
         else
         {
             m_EqBtnIcon[1].spriteName = HeroForm.m_EM2xx[0];
-            m_EqForm[1].spriteName = SetFrom(int.Parse(HeroForm.m_EM2xx[2]));
+            m_EqForm[1].spriteName = GetFrameSprite(int.Parse(HeroForm.m_EM2xx[2]));
         }
 
         if (HeroForm.m_EM3xx[1] == string.Empty)
@@ -520,7 +520,7 @@ public class HeroEquipmentStock : MonoBehaviour
         else
         {
             m_EqBtnIcon[2].spriteName = HeroForm.m_EM3xx[0];
-            m_EqForm[2].spriteName = SetFrom(int.Parse(HeroForm.m_EM3xx[2]));
+            m_EqForm[2].spriteName = GetFrameSprite(int.Parse(HeroForm.m_EM3xx[2]));
         }
 
         if (HeroForm.m_EM4xx[1] == string.Empty)
@@ -531,7 +531,7 @@ public class HeroEquipmentStock : MonoBehaviour
         else
         {
             m_EqBtnIcon[3].spriteName = HeroForm.m_EM4xx[0];
-            m_EqForm[3].spriteName = SetFrom(int.Parse(HeroForm.m_EM4xx[2]));
+            m_EqForm[3].spriteName = GetFrameSprite(int.Parse(HeroForm.m_EM4xx[2]));
         }
 
         if (HeroForm.m_EM5xx[1] == string.Empty)
@@ -542,7 +542,7 @@ public class HeroEquipmentStock : MonoBehaviour
         else
         {
             m_EqBtnIcon[4].spriteName = HeroForm.m_EM5xx[0];
-            m_EqForm[4].spriteName = SetFrom(int.Parse(HeroForm.m_EM5xx[2]));
+            m_EqForm[4].spriteName = GetFrameSprite(int.Parse(HeroForm.m_EM5xx[2]));
         }
 
         if (HeroForm.m_EM6xx[1] == string.Empty)
@@ -553,7 +553,7 @@ public class HeroEquipmentStock : MonoBehaviour
         else
         {
             m_EqBtnIcon[5].spriteName = HeroForm.m_EM6xx[0];
-            m_EqForm[5].spriteName = SetFrom(int.Parse(HeroForm.m_EM6xx[2]));
+            m_EqForm[5].spriteName = GetFrameSprite(int.Parse(HeroForm.m_EM6xx[2]));
         }
 
 
@@ -651,7 +651,7 @@ public class HeroEquipmentStock : MonoBehaviour
     /// Maps item level to a frame sprite: 0 or 1, 2, and anything else (including negatives) each
     /// get their own frame.
     /// </summary>
-    public string SetFrom(int i_EMlevel)
+    public string GetFrameSprite(int i_EMlevel)
     {
         if (i_EMlevel == 0 || i_EMlevel == 1)
         {

@@ -223,24 +223,24 @@ public class Bakemono : Actor
 
         if (i_SourceofDamage == 0)
         {
-            GFX Score = null;
+            GFX touchEffect = null;
             if (i_isTonTon)
             {
                 DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("TouchTonTon");
-                Score = ObjectPool.instance.GetObj<GFX>("Touch_Ton");
-                if (Score != null)
+                touchEffect = ObjectPool.instance.GetObj<GFX>("Touch_Ton");
+                if (touchEffect != null)
                 {
-                    Score.Setup(GetTonTonPostion());
+                    touchEffect.Setup(GetTonTonPostion());
                 }
             }
             else
             {
-                Score = ObjectPool.instance.GetObj<GFX>("Touch_Tap");
-                if (Score != null)
+                touchEffect = ObjectPool.instance.GetObj<GFX>("Touch_Tap");
+                if (touchEffect != null)
                 {
                     // Tap effect lands at a random point within half the hitbox around the
                     // monster.
-                    Score.Setup(new Vector3(transform.position.x + (UnityEngine.Random.insideUnitSphere.x * transform.localScale.x * hitbox.Size.x * .5f), transform.position.y + (UnityEngine.Random.insideUnitSphere.y * transform.localScale.y * hitbox.Size.y * .5f)));
+                    touchEffect.Setup(new Vector3(transform.position.x + (UnityEngine.Random.insideUnitSphere.x * transform.localScale.x * hitbox.Size.x * .5f), transform.position.y + (UnityEngine.Random.insideUnitSphere.y * transform.localScale.y * hitbox.Size.y * .5f)));
                 }
             }
 

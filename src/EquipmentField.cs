@@ -177,8 +177,7 @@ public class EquipmentField : MonoBehaviour {
             m_EmListUI.SetActive(true);
             for (float _time = 0.0f; _time <= 1f; _time += Time.deltaTime * 9f)
             {
-                float xyz = Mathf.Min(1f, _time);
-                m_EmListUI.transform.localScale = new Vector3(1f, xyz, 1f);
+                m_EmListUI.transform.localScale = new Vector3(1f, Mathf.Min(1f, _time), 1f);
                 yield return new WaitForFixedUpdate();
             }
             // The last step at or below 1 stops short of it (0.9 at 30 frames a second), so the
@@ -192,8 +191,7 @@ public class EquipmentField : MonoBehaviour {
             m_MoveState = UIMove.Move;
             for (float _time = 1f; _time >= 0f; _time -= Time.deltaTime * 9f)
             {
-                float xyz = Mathf.Max(0f, _time);
-                m_EmListUI.transform.localScale = new Vector3(1f, xyz, 1f);
+                m_EmListUI.transform.localScale = new Vector3(1f, Mathf.Max(0f, _time), 1f);
                 yield return new WaitForFixedUpdate();
             }
             m_Array.flip = UIBasicSprite.Flip.Nothing;

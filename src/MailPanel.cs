@@ -34,10 +34,10 @@ public class MailPanel : MonoBehaviour {
         delButton.SetActive(false);
     }
 
-    public void setup(int mid) {
-        mailID = GameServer.Mail[mid].mid;
+    public void setup(int index) {
+        mailID = GameServer.Mail[index].mid;
         // Only unread mail is marked read on the server; OnMailUpdated ignores the reply.
-        if (GameServer.Mail[mid].isRead == false) {
+        if (GameServer.Mail[index].isRead == false) {
             GameServer.updateMail(mailID, MailAction.SetRead, OnMailUpdated);
         }
         // Opening any mail clears the guard set by collectReward.
@@ -46,20 +46,20 @@ public class MailPanel : MonoBehaviour {
         StringBuilder body = new StringBuilder();
         // Only the part of the sender before the first '|' is shown; a sender with no '|' is shown
         // whole.
-        body.Append(TextLocalization.Language.text("sender")).Append(": ").Append(GameServer.Mail[mid].sender.Split('|')[0]).Append('\n');
-        body.Append(TextLocalization.Language.text("subject")).Append(": ").Append(GameServer.Mail[mid].subject).Append('\n');
+        body.Append(TextLocalization.Language.text("sender")).Append(": ").Append(GameServer.Mail[index].sender.Split('|')[0]).Append('\n');
+        body.Append(TextLocalization.Language.text("subject")).Append(": ").Append(GameServer.Mail[index].subject).Append('\n');
         // The date must have at least 10 characters, or Substring throws.
-        body.Append(TextLocalization.Language.text("date")).Append(": ").Append(GameServer.Mail[mid].date.Substring(0, 10)).Append('\n').Append('\n');
-        body.Append(GameServer.Mail[mid].message);
+        body.Append(TextLocalization.Language.text("date")).Append(": ").Append(GameServer.Mail[index].date.Substring(0, 10)).Append('\n').Append('\n');
+        body.Append(GameServer.Mail[index].message);
         mailbodyLabel.text = body.ToString();
 
         // A negative rewardType means no attachment: only then can a link show, and delete is
         // always offered.
-        if (GameServer.Mail[mid].reward.rewardType < 0) {
+        if (GameServer.Mail[index].reward.rewardType < 0) {
             attachment.SetActive(false);
-            if (GameServer.Mail[mid].url != null && GameServer.Mail[mid].url.Length > 0) {
+            if (GameServer.Mail[index].url != null && GameServer.Mail[index].url.Length > 0) {
                 urlButton.gameObject.SetActive(true);
-                urlButton.URL = GameServer.Mail[mid].url;
+                urlButton.URL = GameServer.Mail[index].url;
             }
             else {
                 urlButton.gameObject.SetActive(false);
@@ -69,10 +69,10 @@ public class MailPanel : MonoBehaviour {
         }
         else {
             urlButton.gameObject.SetActive(false);
-            reward.type = (RewardType)GameServer.Mail[mid].reward.rewardType;
-            reward.rewardEnum = GameServer.Mail[mid].reward.rewardEnum;
-            reward.rewardString = GameServer.Mail[mid].reward.item;
-            reward.amount = GameServer.Mail[mid].reward.amount;
+            reward.type = (RewardType)GameServer.Mail[index].reward.rewardType;
+            reward.rewardEnum = GameServer.Mail[index].reward.rewardEnum;
+            reward.rewardString = GameServer.Mail[index].reward.item;
+            reward.amount = GameServer.Mail[index].reward.amount;
             body = new StringBuilder();
             body.Append(TextLocalization.Language.text("attach")).Append(":\n");
             // Items and pets show their localized name, with " xN" only when the amount is above
@@ -93,7 +93,7 @@ public class MailPanel : MonoBehaviour {
 
             // Delete stays hidden until the attachment is collected, so uncollected rewards cannot
             // be deleted here.
-            if (GameServer.Mail[mid].isCollected == false) {
+            if (GameServer.Mail[index].isCollected == false) {
                 delButton.SetActive(false);
                 collectButton.SetState(UIButtonColor.State.Normal, true);
                 collectButton.collider.enabled = true;

@@ -18,7 +18,7 @@ public class MailButton : MonoBehaviour {
         mySprite = GetComponent<UISprite>();
     }
 
-    public void setup(string subject, bool read, int mid, bool isZalladex = false) {
+    public void setup(string subject, bool read, int index, bool isZalladex = false) {
         // Subjects longer than 12 characters are cut to 10 plus "...", so a 15-character subject
         // shows as 13; 11 or 12 characters show whole.
         if (subject.Length > 12) {
@@ -28,7 +28,7 @@ public class MailButton : MonoBehaviour {
         }
         subjectLabel.color = isZalladex ? Color.yellow : Color.white;
         readLabel.enabled = !read;
-        mailIndex = mid;
+        mailIndex = index;
         gameObject.SetActive(true);
     }
 

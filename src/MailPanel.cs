@@ -156,8 +156,8 @@ public class MailPanel : MonoBehaviour {
             }
             if (reward.type == RewardType.item) {
                 // rewardString must hold a numeric item id, or int.Parse throws.
-                int itemcount = int.Parse(reward.rewardString);
-                switch (itemcount) {
+                int itemId = int.Parse(reward.rewardString);
+                switch (itemId) {
                     // Items 8, 9 and 10 are first used up on the server; their effect and
                     // Loading.Hide come in the callback.
                     case 8://goldenpick free

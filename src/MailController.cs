@@ -30,7 +30,7 @@ public class MailController : MonoBehaviour {
             // Rows from the previous pass are reused where they exist, and the template is cloned
             // for the rest.
             if (buttons.Length <= i) {
-                panels[i] = (Instantiate(buttonTemplate) as GameObject).GetComponent<MailButton>();
+                panels[i] = Instantiate(buttonTemplate).GetComponent<MailButton>();
             }
             else {
                 panels[i] = buttons[i];

@@ -52,7 +52,7 @@ public class MjRoomList : MBehaviour {
 			if(i < roomList.Length) newList[i] = roomList[i];
 			else
 			{
-				newList[i] = Instantiate(template) as MjRoomItem;
+				newList[i] = Instantiate(template);
 				newList[i].transform.parent = template.transform.parent;
 				newList[i].transform.localScale = template.transform.localScale;
 				newList[i].transform.localPosition = template.transform.localPosition + Vector3.up * -120f * i;
@@ -71,7 +71,7 @@ public class MjRoomList : MBehaviour {
 		if(newList.Length > roomList.Length) roomList = newList;
 
 		//reset panel position
-		if((Object)transform != null)
+		if(transform != null)
 		{
 			transform.localPosition = startPos;
 			panel.clipOffset = startOffset;

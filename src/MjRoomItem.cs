@@ -142,7 +142,7 @@ public class MjRoomItem : MBehaviour {
 			{
 				int host = data["host"].AsInt;
 				MjGameControl.host = host;
-				MainHall.MjTitleUIPlus = (bool)plus.enabled;
+				MainHall.MjTitleUIPlus = plus.enabled;
 				// Public rooms and rooms hosted by a friend are joined at once; otherwise the
 				// player is asked to add the host first.
 				if(host == 1) 

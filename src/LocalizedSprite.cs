@@ -23,8 +23,8 @@ public class LocalizedSprite : MonoBehaviour {
 	void checkLocalization()
 	{
 		// Nothing happens until the game control exists, as it holds the atlases.
-		if((Object)MjGameControl.instance == null) return;
-		if((Object)sprite == null) sprite = GetComponent<UISprite>();
+		if(MjGameControl.instance == null) return;
+		if(sprite == null) sprite = GetComponent<UISprite>();
 
 		// Atlas index 0, 1 and 2 match zh-tw, en and jp; any other language falls back to index 0.
 		if(SystemSettings.SettingData.instance.language == "zh-tw") sprite.atlas = isUIAtlas? MjGameControl.instance.UIAtlases[0]: MjGameControl.instance.MJAtlases[0];

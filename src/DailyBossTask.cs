@@ -189,10 +189,10 @@ public class DailyBossTask : MonoBehaviour
         }
         else
         {
-            DateTime endTime = GameServer.ServerTime;
+            DateTime now = GameServer.ServerTime;
             // Double rewards last 24 hours from server time, not device time; a second grant
             // resets the end time instead of adding to it.
-            PxTapGameControl.instance.m_DoubleRewardsOverTime = endTime.AddHours (24);
+            PxTapGameControl.instance.m_DoubleRewardsOverTime = now.AddHours (24);
             PxTapGameControl.instance.m_DoubleRewards = true;
             PXSave.save ();
         }

@@ -215,8 +215,7 @@ public class CheckinTab : MonoBehaviour {
                         Loading.Hide();
                         break;
                 }
-                string rewardPath = TextLocalization.Language.text("earn") + " [0080DD]" + TextLocalization.Language.text(rewardItem.ToString()) + "[-]";
-                TextEffect.Notice(rewardPath);
+                TextEffect.Notice(TextLocalization.Language.text("earn") + " [0080DD]" + TextLocalization.Language.text(rewardItem.ToString()) + "[-]");
             }
             // After saving, OnEnable redraws the ticks and labels from the current server state.
             PXSave.save(true);

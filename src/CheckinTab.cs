@@ -58,7 +58,7 @@ public class CheckinTab : MonoBehaviour {
 		{"131",new SpriteInfo("CHS045",70, 70)},//戰力增幅藥
 	   };
 	int day;
-	int m_Pw=0;
+	int m_PetUpAmount=0;
 	/// <summary>
 	/// Indexed by rewardEnum. Each entry is also the localization key used for the tooltip and the
 	/// notice.
@@ -176,7 +176,7 @@ public class CheckinTab : MonoBehaviour {
                     case 10:
                         // The amount is kept because CheckItem10Server does not receive the
                         // reward.
-                        m_Pw = reward.amount;
+                        m_PetUpAmount = reward.amount;
                         ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(ZallaDexLogin.ItemAction.use, reward.item, reward.amount), CheckItem10Server);
                         break;
                     case 11:
@@ -237,7 +237,7 @@ public class CheckinTab : MonoBehaviour {
             TextEffect.Notice(TextLocalization.Language.text("confirmResumeGame"));
             return;
         }
-        PxTapGameControl.instance.ShowPetUP(m_Pw);
+        PxTapGameControl.instance.ShowPetUP(m_PetUpAmount);
     }
     void CheckItem09Server(string err, string message)
     {

@@ -14,7 +14,7 @@ public class DailyBossTask : MonoBehaviour
     public static DailyMission[] Daily;
     public static Trophy[] Trophy;
     private bool isInitialized;
-    private int m_Pw;
+    private int m_PetUpAmount;
 
     public void Init()
     {
@@ -78,7 +78,7 @@ public class DailyBossTask : MonoBehaviour
                     case 10:
                         // The amount is stored because the callback for item 10 needs it and
                         // receives only the server reply.
-                        m_Pw = reward.amount;
+                        m_PetUpAmount = reward.amount;
                         GameServer.itemQuery(new ItemQuery(ItemAction.use, reward.item, reward.amount), CheckItem10Server);
                         break;
                     case 11:
@@ -175,7 +175,7 @@ public class DailyBossTask : MonoBehaviour
         }
         else
         {
-            PxTapGameControl.instance.ShowPetUP(m_Pw);
+            PxTapGameControl.instance.ShowPetUP(m_PetUpAmount);
             PXSave.save();
         }
     }

@@ -14,7 +14,7 @@ public class VIPButt : MonoBehaviour {
     /// <summary>
     /// Set once Start has run, so every later enable refreshes the button.
     /// </summary>
-    bool Ebe = false;
+    bool started = false;
 
     void Start()
     {
@@ -41,7 +41,7 @@ public class VIPButt : MonoBehaviour {
             ButtonTxt.color = Color.gray;
             Btn.GetComponent<BoxCollider>().enabled = false;
         }
-        Ebe = true;
+        started = true;
     }
 
     /// <summary>
@@ -81,7 +81,7 @@ public class VIPButt : MonoBehaviour {
 
     void OnEnable()
     {
-        if (Ebe)
+        if (started)
         {
             Refresh();
         }
